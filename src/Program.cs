@@ -5,6 +5,7 @@ using System.IO;
 
 using DVProjectAssistant.Misc;
 using DVProjectAssistant.Properties;
+using Resources = DVProjectAssistant.Properties.Resources;
 
 using System.Runtime.InteropServices;
 using System.Reflection;

@@ -2,9 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Collections.Generic;
 using System.IO;
-using PartialConfiguration.Core;
 using DVProjectAssistant.Misc;
-using DVProjectAssistant.Misc.ExceptionHandling;
 
 namespace DVProjectAssistant.ExtTools
 {

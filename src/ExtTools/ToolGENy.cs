@@ -97,7 +97,7 @@ namespace DVProjectAssistant.ExtTools
 
             RegistryKey localKey = Registry.LocalMachine;
 
-            RegistryKey axiKey = localKey.OpenSubKey(Resources.REG_PATH_SIPS_GENY_P1);
+            RegistryKey axiKey = localKey.OpenSubKey(Misc.Resources.REG_PATH_SIPS_GENY_P1);
             if (axiKey != null)
             {
                 String[] patchKeys = axiKey.GetSubKeyNames();

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Vector.DaVinci.DaVinciEVP;
-using Vector.DaVinci.DVTools;
 
-using DVProjectAssistant.Workspace;
 using DVProjectAssistant.Misc;
 using System.IO;
 using System.Diagnostics;
@@ -37,14 +34,24 @@ namespace DVProjectAssistant.ExtTools
        private string mToolPath;
        private string mArgs;
        private string mSIPPath;  
+       private string mExeName;
             
        #endregion
 
 	   #region Constructor & Init
        
        public ToolSystemDescrProcessor(string sipPath)
+            : this(sipPath, Resources.SYS_DESC_PROCESSOR)
+        {
+        }
+
+        /// <summary>
+        /// A tool of the same calling convention under another executable name.
+        /// </summary>
+        protected ToolSystemDescrProcessor(string sipPath, string exeName)
         {
             mSIPPath = sipPath;
+            mExeName = exeName;
             mProcessExited = false;
 
             mWarningsOccured = false;
@@ -230,7 +237,7 @@ namespace DVProjectAssistant.ExtTools
 
                     // Searches the package's parent folder and every subfolder; when several
                     // copies exist, the first one returned is used.
-                    FileInfo[] paths = dirInfo.Parent.GetFiles(Resources.SYS_DESC_PROCESSOR, SearchOption.AllDirectories);
+                    FileInfo[] paths = dirInfo.Parent.GetFiles(mExeName, SearchOption.AllDirectories);
 
                     if (paths.Length > 0)
                     {

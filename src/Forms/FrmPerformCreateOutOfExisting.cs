@@ -11,6 +11,7 @@ using DVProjectAssistant.ExtTools;
 using DVProjectAssistant.Misc;
 using DVProjectAssistant.Misc.LastEntry;
 using DVProjectAssistant.Properties;
+using Resources = DVProjectAssistant.Properties.Resources;
 using DVProjectAssistant.Serialize;
 using Microsoft.VisualBasic;
 

@@ -687,7 +687,7 @@ namespace DVProjectAssistant.Forms
             {
                 tmpOpMode = OperationMode.CreateOutOfExisting_FlexRayFBL;
             }
-            else if (this.OpMode == OperationMode.CreateOutOfExisting && e.Value == SIPType.FBL)
+            else if (this.OpMode == OperationMode.CreateOutOfExisting && e.Value == SIPType.FBL_Telbevo)
             {
                 tmpOpMode = OperationMode.CreateOutOfExisting;
             }
@@ -695,7 +695,7 @@ namespace DVProjectAssistant.Forms
             {
                 tmpOpMode = OperationMode.Edit_FlexRayFBL;
             }
-            else if (this.OpMode == OperationMode.Edit && e.Value == SIPType.FBL)
+            else if (this.OpMode == OperationMode.Edit && e.Value == SIPType.FBL_Telbevo)
             {
                 tmpOpMode = OperationMode.Edit;
             }
@@ -703,7 +703,7 @@ namespace DVProjectAssistant.Forms
             {
                 tmpOpMode = OperationMode.Update_FlexRayFBL;
             }
-            else if (this.OpMode == OperationMode.Update && e.Value == SIPType.FBL)
+            else if (this.OpMode == OperationMode.Update && e.Value == SIPType.FBL_Telbevo)
             {
                 tmpOpMode = OperationMode.Update;
             }
@@ -711,7 +711,7 @@ namespace DVProjectAssistant.Forms
             {
                 tmpOpMode = OperationMode.FlexRayFBL;
             }
-            else if(this.OpMode == OperationMode.Edit_FlexRayFBL && e.Value == SIPType.FBL)
+            else if(this.OpMode == OperationMode.Edit_FlexRayFBL && e.Value == SIPType.FBL_Telbevo)
             {
                 tmpOpMode = OperationMode.Edit;
             }

@@ -9,6 +9,7 @@ using DVProjectAssistant.DataModel;
 using DVProjectAssistant.ExtTools;
 using DVProjectAssistant.Misc;
 using DVProjectAssistant.Properties;
+using Resources = DVProjectAssistant.Properties.Resources;
 using DVProjectAssistant.ShellLink;
 using System.Drawing.Imaging;
 
@@ -30,7 +31,7 @@ namespace DVProjectAssistant.Forms
             bool errorReported = false;
 
             IDataModel prj = Project.Instance;
-            if (prj.Environment.SIPType == SIPType.General)
+            if (prj.Environment.SIPType == SIPType.Normal)
             {
                 try
                 {
@@ -371,7 +372,7 @@ namespace DVProjectAssistant.Forms
                     result = true;
                 }
             }
-            if (prj.Environment.SIPType == SIPType.General)
+            if (prj.Environment.SIPType == SIPType.Normal)
             {
                 if (!Path.IsPathRooted(prj.Folders.SrvComps))
                 {

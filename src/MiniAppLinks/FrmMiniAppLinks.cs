@@ -9,6 +9,7 @@ using System.Xml;
 using DVProjectAssistant.DataModel;
 using DVProjectAssistant.Misc;
 using DVProjectAssistant.Serialize;
+using Resources = DVProjectAssistant.Serialize.Resources;
 
 namespace DVProjectAssistant.MiniAppLinks
 {

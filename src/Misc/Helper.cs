@@ -8,10 +8,8 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using DVProjectAssistant.ExtTools;
 using DVProjectAssistant.Forms;
-using DVProjectAssistant.DataModel.EventHandler;
 using DVProjectAssistant.DataModel;
 using DVProjectAssistant.Properties;
-using DVProjectAssistant.Forms.FileLocations;
 
 
 namespace DVProjectAssistant.Misc
@@ -43,7 +41,7 @@ namespace DVProjectAssistant.Misc
         {
             // Builds the project file path by plain concatenation; DeleteDPAFile repeats the same
             // expression, so both must change together.
-            return prj.Additional.ProjectFolder + Path.DirectorySeparatorChar + prj.General.Name + "." + Resources.PRJ_FILE_EXTENSION;
+            return prj.Additional.ProjectFolder + Path.DirectorySeparatorChar + prj.General.Name + "." + Properties.Resources.PRJ_FILE_EXTENSION;
         }
         public static string GetTimeStamp()
         {
@@ -113,7 +111,7 @@ namespace DVProjectAssistant.Misc
             try
             {
                 IDataModel prj = Project.Instance;
-                string prjFile = prj.Additional.ProjectFolder + Path.DirectorySeparatorChar + prj.General.Name + "." + Resources.PRJ_FILE_EXTENSION;
+                string prjFile = prj.Additional.ProjectFolder + Path.DirectorySeparatorChar + prj.General.Name + "." + Properties.Resources.PRJ_FILE_EXTENSION;
                 if (File.Exists(prjFile))
                 {
                     File.Delete(prjFile);
@@ -157,7 +155,7 @@ namespace DVProjectAssistant.Misc
             }
             catch(Exception ex)
             {
-                Logger.Instance.LogMessage(Forms.LogMessages.LOG_ERROR_WS_DELETE + ex.Message);
+                Logger.Instance.LogMessage(LogMessages.LOG_ERROR_WS_DELETE + ex.Message);
                 return false;
             }
             return true;
@@ -756,13 +754,13 @@ namespace DVProjectAssistant.Misc
                 // The trailing separator makes GetDirectoryName return the resolved folder itself,
                 // whose parent is then taken.
                 string configDir = Path.GetDirectoryName(Helper.ResolvePath(prj.Folders.ECUC) + "" + Path.DirectorySeparatorChar);
-                systemFolder = Path.GetDirectoryName(configDir) + "" + Path.DirectorySeparatorChar + Resources.PATH_SYSTEM;
+                systemFolder = Path.GetDirectoryName(configDir) + "" + Path.DirectorySeparatorChar + Properties.Resources.PATH_SYSTEM;
             }
             return systemFolder;
         }
         public static DVProjectAssistant.ExtTools.ECUType GetECUType(IDataModel prj)
         {
-            if (prj.Input.EcuTypeValue == EcuType.SingleEcu)
+            if (prj.Input.EcuTypeValue == EcuType.Single)
             {
                 return DVProjectAssistant.ExtTools.ECUType.Single;
             }
@@ -772,7 +770,7 @@ namespace DVProjectAssistant.Misc
             }
             else
             {
-                // Every value other than SingleEcu and MultiEcu maps to MultipleConfig.
+                // Every value other than Single and MultiEcu maps to MultipleConfig.
                 return DVProjectAssistant.ExtTools.ECUType.MultipleConfig;
             }
 
@@ -1091,7 +1089,7 @@ namespace DVProjectAssistant.Misc
             {
                 // some inconsistency
                 res = true;
-                Logger.Instance.LogMessage(Forms.LogMessages.LOG_BAK_WS_NOT_EXIST);
+                Logger.Instance.LogMessage(LogMessages.LOG_BAK_WS_NOT_EXIST);
                 
             
             }
@@ -1121,7 +1119,7 @@ namespace DVProjectAssistant.Misc
             {
                 // some inconsistency
                 res = true;
-                Logger.Instance.LogMessage(Forms.LogMessages.LOG_BAK_WS_NOT_EXIST);
+                Logger.Instance.LogMessage(LogMessages.LOG_BAK_WS_NOT_EXIST);
 
 
             }

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
-using DVProjectAssistant.GeneratorService;
 using System.Windows.Forms;
 using System.Xml;
-using DVProjectAssistant.XmlStructure;
 using System.IO;
 using Ionic.Zip;
-using DVProjectAssistant.Resources;
-using DaVinciDevService;
 using DVProjectAssistant.Forms;
 using DVProjectAssistant.Forms.MultiConfig.LegacyModel;
 

@@ -189,7 +189,7 @@ namespace DVProjectAssistant.Misc
                             DirectoryInfo[] contribDirs = parent.GetDirectories();
                             foreach (DirectoryInfo contribDir in contribDirs)
                             {
-                                if (contribDir.Name.ToLower().Equals(Resources.CFG5_ROOT_DIRNAME.ToLower()))
+                                if (contribDir.Name.ToLower().Equals(Properties.Resources.CFG5_ROOT_DIRNAME.ToLower()))
                                 {
                                     return true;
                                 }
@@ -532,22 +532,22 @@ namespace DVProjectAssistant.Misc
             // For Invalid no template is loaded, so the node lookups below return null and throw.
             if (mecuTyp == MECU_Type.V1)
             {
-                xmlMECU.LoadXml(Resources.TemplMecu);
+                xmlMECU.LoadXml(Properties.Resources.TemplMecu);
             }
             else if (mecuTyp == MECU_Type.V2)
             {
-                xmlMECU.LoadXml(Resources.TemplMecuV2);
+                xmlMECU.LoadXml(Properties.Resources.TemplMecuV2);
             }
 
             // Matching by local-name ignores the template's namespace prefixes.
-            XmlNode master = xmlMECU.SelectSingleNode("//*[local-name() ='" + Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG 
-                + "']" + "//*[local-name() ='" + Resources.XPATH_MECU_SOURCE_ECUEXS + "']"
-                + "//*[local-name() ='" + Resources.XPATH_MECU_MASTER + "']");
+            XmlNode master = xmlMECU.SelectSingleNode("//*[local-name() ='" + Properties.Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG 
+                + "']" + "//*[local-name() ='" + Properties.Resources.XPATH_MECU_SOURCE_ECUEXS + "']"
+                + "//*[local-name() ='" + Properties.Resources.XPATH_MECU_MASTER + "']");
             master.InnerText = masterEx;
 
-            XmlNode prjname = xmlMECU.SelectSingleNode("//*[local-name() ='" + Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG 
+            XmlNode prjname = xmlMECU.SelectSingleNode("//*[local-name() ='" + Properties.Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG 
                 + "']" + "//*[local-name() ='"
-                + Resources.XPATH_MECU_ECU_NAME + "']");
+                + Properties.Resources.XPATH_MECU_ECU_NAME + "']");
             prjname.InnerText = prj.General.Name;
             
             foreach (string s in prj.Input.ECUEXs)
@@ -555,7 +555,7 @@ namespace DVProjectAssistant.Misc
                 // The master is skipped so it is not listed twice.
                 if (!s.Equals(masterEx))
                 {
-                    XmlNode node = xmlMECU.CreateElement(Resources.MECU_EXTR_NAME, master.NamespaceURI);
+                    XmlNode node = xmlMECU.CreateElement(Properties.Resources.MECU_EXTR_NAME, master.NamespaceURI);
                     node.InnerText = s;
                     // Each extract goes directly after the master, so the others end up in reverse
                     // order of prj.Input.ECUEXs.
@@ -583,17 +583,17 @@ namespace DVProjectAssistant.Misc
                 xmlMECU.Load(file);
 
                 XmlNode prjname = xmlMECU.SelectSingleNode(
-                    "//*[local-name() ='" + Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG
+                    "//*[local-name() ='" + Properties.Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG
                     + "']" + "//*[local-name() ='"
-                    + Resources.XPATH_MECU_ECU_NAME + "']");
+                    + Properties.Resources.XPATH_MECU_ECU_NAME + "']");
                 // Older files may lack the name element; it is then inserted after the
                 // SourceECUExtracts node.
                 if (prjname == null)
                 {
                     XmlNode root = xmlMECU.SelectSingleNode(
-                                    "//*[local-name() ='" + Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG + "']");
+                                    "//*[local-name() ='" + Properties.Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG + "']");
                     XmlNode referenceNode = xmlMECU.SelectSingleNode("//*[local-name() ='SourceECUExtracts']");
-                    prjname = xmlMECU.CreateElement(Resources.XPATH_MECU_ECU_NAME, referenceNode.NamespaceURI);
+                    prjname = xmlMECU.CreateElement(Properties.Resources.XPATH_MECU_ECU_NAME, referenceNode.NamespaceURI);
                     prjname = root.InsertAfter(prjname, referenceNode);
                 }
 
@@ -622,25 +622,25 @@ namespace DVProjectAssistant.Misc
             XmlDocument xmlMECU = new XmlDocument();
             if (mecuTyp == MECU_Type.V1)
             {
-                xmlMECU.LoadXml(Resources.TemplMecu);
+                xmlMECU.LoadXml(Properties.Resources.TemplMecu);
             }
             else
             {
-                xmlMECU.LoadXml(Resources.TemplMecuV2);
+                xmlMECU.LoadXml(Properties.Resources.TemplMecuV2);
             }
-            XmlNode master = xmlMECU.SelectSingleNode("//*[local-name() ='" + Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG
-                + "']" + "//*[local-name() ='" + Resources.XPATH_MECU_SOURCE_ECUEXS + "']"
-                + "//*[local-name() ='" + Resources.XPATH_MECU_MASTER + "']");
+            XmlNode master = xmlMECU.SelectSingleNode("//*[local-name() ='" + Properties.Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG
+                + "']" + "//*[local-name() ='" + Properties.Resources.XPATH_MECU_SOURCE_ECUEXS + "']"
+                + "//*[local-name() ='" + Properties.Resources.XPATH_MECU_MASTER + "']");
             master.InnerText = masterFile;
 
-            XmlNode prjname = xmlMECU.SelectSingleNode("//*[local-name() ='" + Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG 
-                + "']" + "//*[local-name() ='" + Resources.XPATH_MECU_ECU_NAME + "']");
+            XmlNode prjname = xmlMECU.SelectSingleNode("//*[local-name() ='" + Properties.Resources.XPATH_MECU_ROOT_DVMULTIECU_CONFIG 
+                + "']" + "//*[local-name() ='" + Properties.Resources.XPATH_MECU_ECU_NAME + "']");
             prjname.InnerText = prj.General.Name;
 
             // Inserting after the master reverses the order of ecuExFiles in the output.
             foreach (string s in ecuExFiles)
             {
-                XmlNode node = xmlMECU.CreateElement(Resources.MECU_EXTR_NAME, master.NamespaceURI);
+                XmlNode node = xmlMECU.CreateElement(Properties.Resources.MECU_EXTR_NAME, master.NamespaceURI);
                 node.InnerText = s;
                 // statt anhängen am ende wird an position nach template-master-datei eingefügt 
                 master.ParentNode.InsertAfter(node, master);

@@ -21,7 +21,7 @@ namespace DVProjectAssistant.Misc
         {
             // Sets mFldASR even when creation fails, so CreateProject will not call CreateRoot
             // again afterwards.
-            mFldASR = mFldStartMenu + Path.DirectorySeparatorChar + Properties.Resources.STARTMENU_ASR_PRJ;
+            mFldASR = mFldStartMenu + Path.DirectorySeparatorChar + Resources.STARTMENU_ASR_PRJ;
 
             DirectoryInfo dirStartMenu = new DirectoryInfo(mFldStartMenu);
             DirectoryInfo dirASR = new DirectoryInfo(mFldASR);
@@ -37,7 +37,7 @@ namespace DVProjectAssistant.Misc
             {
                 // If creating fails the error is only logged; the Exists check below then returns
                 // an empty string.
-                dirASR = dirStartMenu.CreateSubdirectory(Properties.Resources.STARTMENU_ASR_PRJ);
+                dirASR = dirStartMenu.CreateSubdirectory(Resources.STARTMENU_ASR_PRJ);
             }
             catch (Exception ex)
             {
@@ -109,7 +109,7 @@ namespace DVProjectAssistant.Misc
         {
             string path;
             path = StartmenuEntryHelper.GetCurrentUsersStartmenuPath()
-                + Path.DirectorySeparatorChar + Properties.Resources.STARTMENU_ASR_PRJ + Path.DirectorySeparatorChar + prjName;
+                + Path.DirectorySeparatorChar + Resources.STARTMENU_ASR_PRJ + Path.DirectorySeparatorChar + prjName;
             
             return path;
         }

@@ -282,7 +282,7 @@ namespace DVProjectAssistant.Serialize
             // without going up a level. For example, "a\\ECUC\\" becomes "a\\ECUC\\\\", which
             // gives "a\\ECUC".
             string ecucPathWithoutExtract = System.IO.Path.GetDirectoryName(model.Folders.ECUC + System.IO.Path.DirectorySeparatorChar);
-            if (model.Input.EcuTypeValue == EcuType.SulEcu)
+            if (model.Input.EcuTypeValue == EcuType.Single)
             {
                 // Additional files (workspace, tools, utilities)
                 for (int i = 0; i < model.Input.DisplayFiles.Length; i++)
@@ -453,7 +453,7 @@ namespace DVProjectAssistant.Serialize
 
             // The extracts to create are written as paths exactly as given, with no copy and no
             // path conversion.
-            if (model.Input.EcuTypeValue == EcuType.SulEcu)
+            if (model.Input.EcuTypeValue == EcuType.Single)
             {
                 foreach (string path in model.Input.ECUEXsToCreate)
                 {
@@ -473,7 +473,7 @@ namespace DVProjectAssistant.Serialize
 
                 nodMecu.InnerText = Misc.Helper.MakeFolderRelative(mecu, model.Additional.ProjectFolder);
                 nodInput.AppendChild(nodMecu);
-                // Legacy display files are written in this branch rather than in the SulEcu branch
+                // Legacy display files are written in this branch rather than in the Single branch
                 // above.
                 var lst = SerializeLegacyFiles(doc, nodDisplay);
                 copiedFiles.AddRange(lst);

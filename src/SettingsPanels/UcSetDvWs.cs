@@ -299,18 +299,18 @@ namespace DVProjectAssistant.SettingsPanels
 		/// </summary>
 		private void ResetToolTips()
 		{
-			ToolTip.SetToolTip(radNew, Properties.Resources.TTIP_DVWS_NEW);
-			ToolTip.SetToolTip(radAdd, Properties.Resources.TTIP_DVWS_ADD);
-			ToolTip.SetToolTip(radNoDvWs, Properties.Resources.TTIP_DVWS_NO_DVWS);
+			ToolTip.SetToolTip(radNew, Resources.TTIP_DVWS_NEW);
+			ToolTip.SetToolTip(radAdd, Resources.TTIP_DVWS_ADD);
+			ToolTip.SetToolTip(radNoDvWs, Resources.TTIP_DVWS_NO_DVWS);
 
-			ToolTip.SetToolTip(btnStep, Properties.Resources.TTIP_DVWS);
-			ToolTip.SetToolTip(lblStepName, Properties.Resources.TTIP_DVWS);
+			ToolTip.SetToolTip(btnStep, Resources.TTIP_DVWS);
+			ToolTip.SetToolTip(lblStepName, Resources.TTIP_DVWS);
 
-			ToolTip.SetToolTip(radDCF, Properties.Resources.TTIP_DVWS_DCF);
-			ToolTip.SetToolTip(radDEV, Properties.Resources.TTIP_DVWS_DEV_P1 + Environment.NewLine + Properties.Resources.TTIP_DVWS_DEV_P2 + Environment.NewLine + Properties.Resources.TTIP_DVWS_DEV_P3 + Environment.NewLine + Properties.Resources.TTIP_DVWS_DEV_P4 + Environment.NewLine + Properties.Resources.TTIP_DVWS_DEV_P5);
+			ToolTip.SetToolTip(radDCF, Resources.TTIP_DVWS_DCF);
+			ToolTip.SetToolTip(radDEV, Resources.TTIP_DVWS_DEV_P1 + Environment.NewLine + Resources.TTIP_DVWS_DEV_P2 + Environment.NewLine + Resources.TTIP_DVWS_DEV_P3 + Environment.NewLine + Resources.TTIP_DVWS_DEV_P4 + Environment.NewLine + Resources.TTIP_DVWS_DEV_P5);
 
-			ToolTip.SetToolTip(txtAdd, Properties.Resources.TTIP_DVWS_PATH);
-			ToolTip.SetToolTip(txtNew, Properties.Resources.TTIP_DVWS_PATH);			
+			ToolTip.SetToolTip(txtAdd, Resources.TTIP_DVWS_PATH);
+			ToolTip.SetToolTip(txtNew, Resources.TTIP_DVWS_PATH);			
 		}
 
 		private void CheckSaveAsWorkspaceFormat()
@@ -836,7 +836,7 @@ namespace DVProjectAssistant.SettingsPanels
 		public override void LockSet()
 		{
 			base.LockSet();
-			ToolTip.SetToolTip(ElCol, Properties.Resources.TTIP_DVWS_NO_DV);
+			ToolTip.SetToolTip(ElCol, Resources.TTIP_DVWS_NO_DV);
 		}
 		#endregion
 
@@ -900,7 +900,7 @@ namespace DVProjectAssistant.SettingsPanels
 				{
 					if (string.IsNullOrEmpty(txtAdd.Text))
 					{
-						SetError(radAdd, Properties.Resources.TTIP_ERROR_DVWS_PATH_EMPTY);
+						SetError(radAdd, Resources.TTIP_ERROR_DVWS_PATH_EMPTY);
 						MarkWithError(true, Section.Add);
 						return false;
 					}
@@ -911,7 +911,7 @@ namespace DVProjectAssistant.SettingsPanels
 					{
 						if (txtAdd.Text.Contains(invPathChar.ToString()))
 						{
-							SetError(radAdd, Properties.Resources.TTIP_ERROR_FOLDER_INVALID_CHAR + " " + invPathChar);
+							SetError(radAdd, Resources.TTIP_ERROR_FOLDER_INVALID_CHAR + " " + invPathChar);
 							MarkWithError(true, Section.Add);
 							return false;
 						}
@@ -919,7 +919,7 @@ namespace DVProjectAssistant.SettingsPanels
 
 					if (!String.IsNullOrEmpty(txtAdd.Text) && !System.IO.Path.HasExtension(txtAdd.Text))
 					{
-						SetError(radAdd, Properties.Resources.TTIP_ERROR_DVWS_PATH_NO_VALID_FILE);
+						SetError(radAdd, Resources.TTIP_ERROR_DVWS_PATH_NO_VALID_FILE);
 						MarkWithError(true, Section.Add);
 						return false;
 					}
@@ -929,7 +929,7 @@ namespace DVProjectAssistant.SettingsPanels
 						string ext = System.IO.Path.GetExtension(txtAdd.Text);
 						if (!ext.Equals(".dev") && !ext.Equals(".dcf"))
 						{
-							SetError(radAdd, Properties.Resources.TTIP_ERROR_DVWS_PATH_NO_VALID_FILE);
+							SetError(radAdd, Resources.TTIP_ERROR_DVWS_PATH_NO_VALID_FILE);
 							MarkWithError(true, Section.Add);
 							return false;
 						}
@@ -939,7 +939,7 @@ namespace DVProjectAssistant.SettingsPanels
 					// path is tested against the current directory.
 					if (!File.Exists(txtAdd.Text))
 					{
-						SetError(radAdd, Properties.Resources.TTIP_ERROR_DVWS_PATH_NOT_EXIST);
+						SetError(radAdd, Resources.TTIP_ERROR_DVWS_PATH_NOT_EXIST);
 						MarkWithError(true, Section.Add);
 						return false;
 					}
@@ -951,7 +951,7 @@ namespace DVProjectAssistant.SettingsPanels
 				{
 					if (string.IsNullOrEmpty(txtNew.Text))
 					{
-						SetError(radNew, Properties.Resources.TTIP_ERROR_DVWS_PATH_EMPTY);
+						SetError(radNew, Resources.TTIP_ERROR_DVWS_PATH_EMPTY);
 						MarkWithError(true, Section.New);
 						return false;
 					}
@@ -962,7 +962,7 @@ namespace DVProjectAssistant.SettingsPanels
 					{
 						if (txtNew.Text.Contains(invPathChar.ToString()))
 						{
-							SetError(radNew, Properties.Resources.TTIP_ERROR_FOLDER_INVALID_CHAR + " " + invPathChar);
+							SetError(radNew, Resources.TTIP_ERROR_FOLDER_INVALID_CHAR + " " + invPathChar);
 							MarkWithError(true, Section.New);
 							return false;
 						}
@@ -970,7 +970,7 @@ namespace DVProjectAssistant.SettingsPanels
 
 					if (!String.IsNullOrEmpty(txtNew.Text) && !System.IO.Path.HasExtension(txtNew.Text))
 					{
-						SetError(radNew, Properties.Resources.TTIP_ERROR_DVWS_PATH_NO_VALID_FILE);
+						SetError(radNew, Resources.TTIP_ERROR_DVWS_PATH_NO_VALID_FILE);
 						MarkWithError(true, Section.New);
 						return false;
 					}
@@ -980,7 +980,7 @@ namespace DVProjectAssistant.SettingsPanels
 						string ext = System.IO.Path.GetExtension(txtNew.Text);
 						if (!ext.Equals(".dev") && !ext.Equals(".dcf"))
 						{
-							SetError(radNew, Properties.Resources.TTIP_ERROR_DVWS_PATH_NO_VALID_FILE);
+							SetError(radNew, Resources.TTIP_ERROR_DVWS_PATH_NO_VALID_FILE);
 							MarkWithError(true, Section.New);
 							return false;
 						}
@@ -989,7 +989,7 @@ namespace DVProjectAssistant.SettingsPanels
 					// Creating a new workspace must not overwrite an existing file.
 					if (!string.IsNullOrEmpty(txtNew.Text) && File.Exists(txtNew.Text))
 					{
-						SetError(radNew, Properties.Resources.TTIP_ERROR_DVWS_PATH_EXISTS);
+						SetError(radNew, Resources.TTIP_ERROR_DVWS_PATH_EXISTS);
 						MarkWithError(true, Section.New);
 						return false;
 					}
@@ -1003,7 +1003,7 @@ namespace DVProjectAssistant.SettingsPanels
 				// rejected.
 				if (!String.IsNullOrEmpty(txtNew.Text) && !File.Exists(Helper.ResolvePath(txtNew.Text)))
 				{
-					SetError(lblUpdatePath, Properties.Resources.TTIP_ERROR_DVWS_PATH_NOT_EXIST);
+					SetError(lblUpdatePath, Resources.TTIP_ERROR_DVWS_PATH_NOT_EXIST);
 					MarkWithError(true, Section.Path);
 					return false;
 				}
@@ -1014,14 +1014,14 @@ namespace DVProjectAssistant.SettingsPanels
 			{
 				if (string.IsNullOrEmpty(txtAdd.Text))
 				{
-					SetError(radAdd, Properties.Resources.TTIP_ERROR_DVWS_PATH_EMPTY);
+					SetError(radAdd, Resources.TTIP_ERROR_DVWS_PATH_EMPTY);
 					MarkWithError(true, Section.Add);
 					return false;
 				}
 
 				if (!File.Exists(Helper.ResolvePath(txtAdd.Text)))
 				{
-					SetError(radAdd, Properties.Resources.TTIP_ERROR_DVWS_PATH_NOT_EXIST);
+					SetError(radAdd, Resources.TTIP_ERROR_DVWS_PATH_NOT_EXIST);
 					MarkWithError(true, Section.Add);
 					return false;
 				}
@@ -1030,7 +1030,7 @@ namespace DVProjectAssistant.SettingsPanels
 				// checked after the path tests.
 				if (!ToolDvDevAccess.Instance.IsInstanceAvailable)
 				{
-					SetError(lblUpdatePath, Properties.Resources.TTIP_ERROR_DEV_INSTANCE_NOT_AVAILABLE);
+					SetError(lblUpdatePath, Resources.TTIP_ERROR_DEV_INSTANCE_NOT_AVAILABLE);
 					MarkWithError(true, Section.Path);
 					return false;
 				}

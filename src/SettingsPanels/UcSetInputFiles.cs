@@ -12,7 +12,6 @@ using DVProjectAssistant.Forms.MultiConfig;
 using DVProjectAssistant.Forms.MultiConfig.LegacyModel;
 using DVProjectAssistant.Forms.MultiConfig.Model;
 using DVProjectAssistant.Misc;
-using DVProjectAssistant.Validator;
 
 namespace DVProjectAssistant.SettingsPanels
 {

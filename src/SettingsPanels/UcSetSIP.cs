@@ -497,7 +497,7 @@ namespace DVProjectAssistant.SettingsPanels
         /// </summary>
         private void EnableRegisterdSection(bool value)
         {
-            if ((((base.OpMode == OperationMode.CreateNew) || (base.OpMode == OperationMode.Edit)) || ((base.OpMode == OperationMode.CreateOutOfExisting) || (base.OpMode == OperationMode.FlexRayFBL))) || (base.OpMode == OperationMode.CreateOutOfExisting_FlexRayFBL))
+            if ((((base.OpMode == OperationMode.Create) || (base.OpMode == OperationMode.Edit)) || ((base.OpMode == OperationMode.CreateOutOfExisting) || (base.OpMode == OperationMode.FlexRayFBL))) || (base.OpMode == OperationMode.CreateOutOfExisting_FlexRayFBL))
             {
                 this.cmbPathReg.Enabled = value;
                 if (this.mToolMerger.IsAvailable)
@@ -515,7 +515,7 @@ namespace DVProjectAssistant.SettingsPanels
         /// </summary>
         private void EnablePlattformSection(bool value)
         {
-            if (base.OpMode == OperationMode.CreateNew)
+            if (base.OpMode == OperationMode.Create)
             {
                 this.cmbCompiler.Enabled = value;
                 this.cmbPlatform.Enabled = value;
@@ -696,7 +696,7 @@ namespace DVProjectAssistant.SettingsPanels
             {
                 this.EnableRegisterdSection(this.radRegistered.Checked);
             }
-            if (this.mToolMerger.IsAvailable && (((((base.OpMode == OperationMode.CreateNew) || (base.OpMode == OperationMode.Edit)) || ((base.OpMode == OperationMode.CreateOutOfExisting) || (base.OpMode == OperationMode.FlexRayFBL))) || (base.OpMode == OperationMode.CreateOutOfExisting_FlexRayFBL)) && !this.mSipIsFix))
+            if (this.mToolMerger.IsAvailable && (((((base.OpMode == OperationMode.Create) || (base.OpMode == OperationMode.Edit)) || ((base.OpMode == OperationMode.CreateOutOfExisting) || (base.OpMode == OperationMode.FlexRayFBL))) || (base.OpMode == OperationMode.CreateOutOfExisting_FlexRayFBL)) && !this.mSipIsFix))
             {
                 this.btnSIPNew.Enabled = true;
             }
@@ -849,7 +849,7 @@ namespace DVProjectAssistant.SettingsPanels
             {
                 // The package lists are reloaded only in the modes listed here. In the other
                 // modes, only the tooltip and the automatic selection run.
-                if (((base.OpMode == OperationMode.CreateNew) || (base.OpMode == OperationMode.Edit)) || (((base.OpMode == OperationMode.CreateOutOfExisting) || (base.OpMode == OperationMode.FlexRayFBL)) || (((base.OpMode == OperationMode.CreateOutOfExisting_FlexRayFBL) || (base.OpMode == OperationMode.Edit_FlexRayFBL)))))
+                if (((base.OpMode == OperationMode.Create) || (base.OpMode == OperationMode.Edit)) || (((base.OpMode == OperationMode.CreateOutOfExisting) || (base.OpMode == OperationMode.FlexRayFBL)) || (((base.OpMode == OperationMode.CreateOutOfExisting_FlexRayFBL) || (base.OpMode == OperationMode.Edit_FlexRayFBL)))))
                 {
                     this.cmbCompiler.Enabled = true;
                     this.cmbDerivative.Enabled = true;
@@ -1026,7 +1026,7 @@ namespace DVProjectAssistant.SettingsPanels
             }
             // The merge button is enabled only when the tool exists, the mode allows a new
             // selection and the package is not locked. SetOperationMode applies the same rule.
-            if (this.mToolMerger.IsAvailable && (((((base.OpMode == OperationMode.CreateNew) || (base.OpMode == OperationMode.Edit)) || ((base.OpMode == OperationMode.CreateOutOfExisting) || (base.OpMode == OperationMode.FlexRayFBL))) || (base.OpMode == OperationMode.CreateOutOfExisting_FlexRayFBL)) && !this.mSipIsFix))
+            if (this.mToolMerger.IsAvailable && (((((base.OpMode == OperationMode.Create) || (base.OpMode == OperationMode.Edit)) || ((base.OpMode == OperationMode.CreateOutOfExisting) || (base.OpMode == OperationMode.FlexRayFBL))) || (base.OpMode == OperationMode.CreateOutOfExisting_FlexRayFBL)) && !this.mSipIsFix))
             {
                 this.btnSIPNew.Enabled = true;
             }

@@ -307,7 +307,7 @@ namespace DVProjectAssistant.SettingsPanels
     private void btn_Click(object sender, EventArgs e)
     {
       OpenFileDialog ofd = new OpenFileDialog();
-      ofd.Filter = Resources.DLG_FILTER_EXE;
+      ofd.Filter = Properties.Resources.DLG_FILTER_EXE;
       
       string fName = string.Empty;
 

@@ -131,7 +131,7 @@ namespace DVProjectAssistant.Forms.MultiConfig
             // FatalError, ends the run with the buttons enabled and no definition file generated.
             if (mConvRet == ReturnType.Error)
             {
-                if (MessageBox.Show(Resources.ERROR_CONFIRM_TEXT, Resources.ERROR_CONFIRM_CAPTION, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) != DialogResult.Yes)
+                if (MessageBox.Show(ExtTools.Resources.ERROR_CONFIRM_TEXT, ExtTools.Resources.ERROR_CONFIRM_CAPTION, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) != DialogResult.Yes)
                 {
                     EnableButtons();
                     return;

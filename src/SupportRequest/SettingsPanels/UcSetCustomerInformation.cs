@@ -85,9 +85,9 @@ namespace DVProjectAssistant.SupportRequest.SettingsPanels
 
         private void ResetToolTips()
         {
-            ToolTip.SetToolTip(lblFirstName, DVProjectAssistant.ToolTips.TTIP_CI_FN);
-            ToolTip.SetToolTip(lblLastName, DVProjectAssistant.ToolTips.TTIP_CI_LN);
-            ToolTip.SetToolTip(lblEMail, DVProjectAssistant.ToolTips.TTIP_CI_EMAIL);
+            ToolTip.SetToolTip(lblFirstName, ToolTips.TTIP_CI_FN);
+            ToolTip.SetToolTip(lblLastName, ToolTips.TTIP_CI_LN);
+            ToolTip.SetToolTip(lblEMail, ToolTips.TTIP_CI_EMAIL);
         }
 
         #region interface implementations
@@ -106,21 +106,21 @@ namespace DVProjectAssistant.SupportRequest.SettingsPanels
             // A value of only whitespace counts as filled.
             if (String.IsNullOrEmpty(txtFirstName.Text))
             {
-                SetError(lblFirstName, DVProjectAssistant.ToolTips.TTIP_ERROR_MANDATORY_SETTING);
+                SetError(lblFirstName, ToolTips.TTIP_ERROR_MANDATORY_SETTING);
                 MarkWithError(true, Section.FirstName);
                 returnValue = true;
             }
 
             if (String.IsNullOrEmpty(txtLastName.Text))
             {
-                SetError(lblLastName, DVProjectAssistant.ToolTips.TTIP_ERROR_MANDATORY_SETTING);
+                SetError(lblLastName, ToolTips.TTIP_ERROR_MANDATORY_SETTING);
                 MarkWithError(true, Section.LastName);
                 returnValue = true;
             }
 
             if (String.IsNullOrEmpty(txtMail.Text))
             {
-                SetError(lblEMail, DVProjectAssistant.ToolTips.TTIP_ERROR_MANDATORY_SETTING);
+                SetError(lblEMail, ToolTips.TTIP_ERROR_MANDATORY_SETTING);
                 MarkWithError(true, Section.Mail);
                 returnValue = true;
             }

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using DVProjectAssistant.Internationalization;
 using DVProjectAssistant.SettingsPanels;
 
 namespace DVProjectAssistant.SupportRequest.SettingsPanels

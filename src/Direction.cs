@@ -1,0 +1,8 @@
+namespace DVProjectAssistant
+{
+    public enum Direction
+    {
+        Up,
+        Down
+    }
+}
