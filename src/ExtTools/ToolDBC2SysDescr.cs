@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using DVProjectAssistant.Misc;
 
@@ -95,47 +94,7 @@ namespace DVProjectAssistant.ExtTools
             foreach (string file in files)
                 mArgs += " \"" + Helper.ResolvePath(file) + "\"";
 
-            ReturnType result = ReturnType.Success;
-            try
-            {
-                ProcessStartInfo psi = new ProcessStartInfo(mToolPath, mArgs);
-                psi.UseShellExecute = false;
-                psi.CreateNoWindow = true;
-                psi.RedirectStandardOutput = true;
-                psi.RedirectStandardError = true;
-                using (Process p = Process.Start(psi))
-                {
-                    p.ErrorDataReceived += (s, e) => { if (!string.IsNullOrEmpty(e.Data)) lock (mOutMsgs) mOutMsgs.Add("[error] " + e.Data); };
-                    p.BeginErrorReadLine();
-                    string line;
-                    while ((line = p.StandardOutput.ReadLine()) != null)
-                    {
-                        if (line.Length > 0)
-                            lock (mOutMsgs) mOutMsgs.Add(line);
-                    }
-                    p.WaitForExit();
-                    mExitCode = p.ExitCode;
-                }
-
-                foreach (string msg in mOutMsgs)
-                {
-                    string tag = msg.Trim().ToLower();
-                    if (tag.StartsWith("[fatal]"))
-                        result = ReturnType.FatalError;
-                    else if (tag.StartsWith("[error]") && result != ReturnType.FatalError)
-                        result = ReturnType.Error;
-                    else if (tag.StartsWith("[warning]") && result == ReturnType.Success)
-                        result = ReturnType.Warning;
-                }
-                if (mExitCode != 0 && (result == ReturnType.Success || result == ReturnType.Warning))
-                    result = ReturnType.Error;
-            }
-            catch (Exception ex)
-            {
-                mOutMsgs.Add(ex.Message);
-                result = ReturnType.Error;
-            }
-            return result;
+            return ToolRunner.Run(mToolPath, mArgs, mOutMsgs, out mExitCode);
         }
 
         /// <summary>
@@ -143,16 +102,7 @@ namespace DVProjectAssistant.ExtTools
         /// </summary>
         public List<string> GetLogSequence()
         {
-            List<string> log = new List<string>();
-            log.Add(LogMessages.LOG_SEPARATOR_SHORT_PRE);
-            log.Add(Resources.USED_EXE + mToolPath);
-            log.Add(Resources.USED_ARGS + mArgs);
-            log.Add(Resources.LOG_EXIT_CODE + mExitCode);
-            log.Add(LogMessages.LOG_SEPARATOR_SHORT);
-            log.Add(Resources.LOG_OUT_MSG);
-            log.AddRange(mOutMsgs);
-            log.Add(LogMessages.LOG_SEPARATOR_SHORT);
-            return log;
+            return ToolRunner.LogSequence(mToolPath, mArgs, mExitCode, mOutMsgs);
         }
     }
 }

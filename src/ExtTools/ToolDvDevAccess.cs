@@ -171,6 +171,20 @@ namespace DVProjectAssistant.ExtTools
             return tool != null ? tool.CallUpdate(dpaPrjFile, dvWsFile) : ReturnType.Error;
         }
 
+        /// <summary>
+        /// Saves the workspace under another name or format; the target's extension chooses the
+        /// format.
+        /// </summary>
+        public ReturnType CallSaveAs(string dpaPrjFile, string workspaceToOpen, string workspaceToSave)
+        {
+            if (UsesDll)
+            {
+                return ToolDvDevDll.CallSaveWorkspaceAs(dpaPrjFile, workspaceToOpen, workspaceToSave);
+            }
+            IToolDv tool = ToolDvManager.GetActive();
+            return tool != null ? tool.CallSaveAs(workspaceToOpen, workspaceToSave) : ReturnType.Error;
+        }
+
         public ReturnType CallCloseWorkspace()
         {
             IToolDv tool = ToolDvManager.GetActive();

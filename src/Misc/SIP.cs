@@ -557,9 +557,8 @@ namespace DVProjectAssistant.Misc
                 {
                     XmlNode node = xmlMECU.CreateElement(Properties.Resources.MECU_EXTR_NAME, master.NamespaceURI);
                     node.InnerText = s;
-                    // Each extract goes directly after the master, so the others end up in reverse
-                    // order of prj.Input.ECUEXs.
-                    master.ParentNode.InsertAfter(node, master);
+                    // The extracts follow the master in the order of prj.Input.ECUEXs.
+                    master.ParentNode.AppendChild(node);
                 }
             }
 
@@ -637,13 +636,12 @@ namespace DVProjectAssistant.Misc
                 + "']" + "//*[local-name() ='" + Properties.Resources.XPATH_MECU_ECU_NAME + "']");
             prjname.InnerText = prj.General.Name;
 
-            // Inserting after the master reverses the order of ecuExFiles in the output.
+            // The merging extracts follow the master in the order of ecuExFiles.
             foreach (string s in ecuExFiles)
             {
                 XmlNode node = xmlMECU.CreateElement(Properties.Resources.MECU_EXTR_NAME, master.NamespaceURI);
                 node.InnerText = s;
-                // statt anhängen am ende wird an position nach template-master-datei eingefügt 
-                master.ParentNode.InsertAfter(node, master);
+                master.ParentNode.AppendChild(node);
             }
 
             FileInfo fiPrj = new FileInfo(file);            

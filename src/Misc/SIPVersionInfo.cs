@@ -46,6 +46,16 @@ namespace DVProjectAssistant.Misc
             get { return GetValue("Slp"); }
         }
 
+        public string Cbd
+        {
+            get { return GetValue("Cbd"); }
+        }
+
+        public string Release
+        {
+            get { return GetValue("Release"); }
+        }
+
         public bool IsFBLSIP
         {
             get { return IsSet("FBL"); }

@@ -128,6 +128,7 @@ namespace DVProjectAssistant.SettingsConnectors
         {
             mUcStartmenu = ucStartmenu;
             mUcStartmenu.CreateChanged += mUcStartmenu_CreateChanged;
+            mUcStartmenu.CreateDbcForFblChanged += mUcStartmenu_CreateDbcForFblChanged;
         }
 
         /// <summary>

@@ -2060,7 +2060,7 @@ namespace DVProjectAssistant.SettingsPanels
                 string error;
                 var mecuCreat = Helper.CheckMECUPossible(mSIPPath, out error);
 
-                if (mecuCreat != MECU_FileCreator.MECU_Type.NotPossible)
+                if (mecuCreat != MECU_FileCreator.MECU_Type.Invalid)
                 {
                     mFrmMecu = new FrmMultiECUDef();                    
                     mFrmMecu.SetInputFileHandler(this.ActiveInputFileHandler);

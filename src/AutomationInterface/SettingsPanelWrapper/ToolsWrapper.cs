@@ -1,4 +1,3 @@
-using DVProjectAssistant.AutomationInterface.Interfaces;
 using DVProjectAssistant.Properties;
 using DVProjectAssistant.SettingsPanels;
 

@@ -125,7 +125,7 @@ namespace DVProjectAssistant.Forms.MultiConfig.Misc
                         Helper.getECUInstance(inputExtractsArr[0], false),
                         orderExtractsForCall);
 
-            if (rt != ReturnType.RT_OK)
+            if (rt == ReturnType.Success || rt == ReturnType.Warning)
             {
                 sExtractPath = System.IO.Path.Combine(tempDirectory, sInternalIdExtractName);
             }

@@ -1,0 +1,23 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DVProjectAssistant.Forms
+{
+    /// <summary>
+    /// Shows the lines of a run's log.
+    /// </summary>
+    public partial class FrmLog : Form
+    {
+        public FrmLog()
+        {
+            InitializeComponent();
+        }
+
+        public void SetMessages(string[] messages)
+        {
+            txtLog.Lines = messages;
+            txtLog.SelectionStart = txtLog.TextLength;
+            txtLog.ScrollToCaret();
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using DVProjectAssistant.DataModel;
+using DVProjectAssistant.ExtTools;
+using DVProjectAssistant.Misc;
+using DVProjectAssistant.Serialize;
+
+namespace DVProjectAssistant.Forms
+{
+    /// <summary>
+    /// Applies edited settings: the start menu entries follow the start menu option, the project
+    /// file is saved, and the Developer workspace is saved under its new name or format when that
+    /// changed.
+    /// </summary>
+    public class FrmPerformEdit : FrmPerformSteps
+    {
+        public FrmPerformEdit()
+            : base(LogMessages.LOG_EDT)
+        {
+        }
+
+        protected override bool DoPerformImpl()
+        {
+            IDataModel prj = Project.Instance;
+            Logger.Instance.LogMessage(LogMessages.LOG_EDT);
+            string prjFile = Helper.GetPrjFilePath(prj);
+            // The workspace as the project file still names it, before the save below.
+            string oldDvWs = File.Exists(prjFile) ? Helper.GetExistingDvWsFromDpaFile(prjFile) : null;
+            string newDvWs = string.IsNullOrEmpty(prj.References.DvWs) ? null : Helper.ResolvePath(prj.References.DvWs);
+            string oldStartMenu = prj.Folders.StartMenuFolder;
+
+            int startMenu = AddStep(LogMessages.LOG_CRT_STARTMENU);
+            int links = AddStep(LogMessages.LOG_CRT_SHLNK);
+            int prjFileStep = AddStep(LogMessages.LOG_UPDATE_PRJ_FILE);
+            int dvws = AddStep(LogMessages.LOG_WS_SAVE_AS);
+
+            if (!prj.Additional.CreateStartmenuEntries && !string.IsNullOrEmpty(oldStartMenu))
+            {
+                RunStep(startMenu, LogMessages.LOG_CRT_STARTMENU, () => DeleteStartMenuFolder(prj, oldStartMenu));
+                SkipStep(links);
+            }
+            else if (prj.Additional.CreateStartmenuEntries && string.IsNullOrEmpty(oldStartMenu))
+            {
+                string startMenuPrjPath = null;
+                RunStep(startMenu, LogMessages.LOG_CRT_STARTMENU, () =>
+                {
+                    StartmenuEntryCreator creator = new StartmenuEntryCreator();
+                    if (string.IsNullOrEmpty(creator.CreateRoot()))
+                        return ReturnType.Error;
+                    startMenuPrjPath = creator.CreateProject(prj.General.Name);
+                    prj.Folders.StartMenuFolder = startMenuPrjPath;
+                    return string.IsNullOrEmpty(startMenuPrjPath) ? ReturnType.Error : ReturnType.Success;
+                });
+                RunStep(links, LogMessages.LOG_CRT_SHLNK, () => PerformHelper.CreateShellLinks(startMenuPrjPath) ? ReturnType.Success : ReturnType.Error);
+            }
+            else
+            {
+                SkipStep(startMenu);
+                SkipStep(links);
+            }
+
+            RunStep(prjFileStep, LogMessages.LOG_UPDATE_PRJ_FILE, () =>
+            {
+                bool saved = Serializer.Save(prjFile);
+                Serializer.LogSequence();
+                return saved ? ReturnType.Success : ReturnType.Error;
+            });
+
+            if (oldDvWs != null && newDvWs != null && File.Exists(oldDvWs) && !string.Equals(oldDvWs, newDvWs, StringComparison.OrdinalIgnoreCase))
+                RunStep(dvws, LogMessages.LOG_WS_SAVE_AS, () => ToolDvDevAccess.Instance.CallSaveAs(prjFile, oldDvWs, newDvWs));
+            else
+                SkipStep(dvws);
+
+            FinishSteps();
+            return !WorkflowError;
+        }
+
+        private static ReturnType DeleteStartMenuFolder(IDataModel prj, string folder)
+        {
+            try
+            {
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
+                prj.Folders.StartMenuFolder = string.Empty;
+                return ReturnType.Success;
+            }
+            catch (Exception ex)
+            {
+                Logger.Instance.LogMessage(LogMessages.LOG_EDT_SM_DEL_ERROR + ex.Message);
+                return ReturnType.Error;
+            }
+        }
+    }
+}
