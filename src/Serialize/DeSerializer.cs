@@ -124,11 +124,6 @@ namespace DVProjectAssistant.Serialize
                 prj.Additional.ProjectFolder = prjFolder;
             }
 
-            prj.General.Name = Text(general, Resources.GENERAL_PRJ_NAME);
-            prj.General.Version = Text(general, Resources.GENERAL_PRJ_VERSION);
-            prj.General.Author = Text(general, Resources.GENERAL_PRJ_AUTHOR);
-            prj.General.Description = Text(general, Resources.GENERAL_PRJ_DESCRIPTION);
-
             prj.Environment.Controller = Text(env, Resources.XPATH_CUR_PLATFORM);
             prj.Environment.Compiler = Text(env, Resources.XPATH_CUR_COMPILER);
             prj.Environment.Derivative = Text(env, Resources.XPATH_CUR_DERIVATIVE);
@@ -155,6 +150,13 @@ namespace DVProjectAssistant.Serialize
             prj.Tools.DEV = Text(tools, Resources.TOOLS_DEV);
             prj.Tools.CFG = Text(tools, Resources.TOOLS_CFG);
             prj.Tools.GENy = Text(tools, Resources.TOOLS_GENY);
+
+            // The general section comes after the folders: the settings window derives default
+            // paths from the name and the ECUC folder.
+            prj.General.Name = Text(general, Resources.GENERAL_PRJ_NAME);
+            prj.General.Version = Text(general, Resources.GENERAL_PRJ_VERSION);
+            prj.General.Author = Text(general, Resources.GENERAL_PRJ_AUTHOR);
+            prj.General.Description = Text(general, Resources.GENERAL_PRJ_DESCRIPTION);
 
             ReadInput(doc, prj, prjFolder);
             ReadReferences(doc, prj, prjFolder);
