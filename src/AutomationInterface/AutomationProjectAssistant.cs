@@ -151,7 +151,7 @@ namespace DVProjectAssistant.AutomationInterface
             {
                 foreach (var tuple in panel.Errors)
                 {
-                    _errors.Add(new ErrorMessage(panel, tuple.First, tuple.Second).ToString());
+                    _errors.Add(new ErrorMessage((UcSettingsPanel)panel, tuple.First, tuple.Second).ToString());
                 }
             }
         }

@@ -37,7 +37,7 @@ namespace DVProjectAssistant.Forms
         /// <summary>
         /// Returns whether the entered name can be taken, showing why not.
         /// </summary>
-        private bool CheckID()
+        internal bool CheckID()
         {
             string error = null;
             if (ID.Length == 0)

@@ -8,14 +8,14 @@ using Microsoft.Win32;
 
 namespace Stubs.SipTools
 {
-    internal static class Setup
+    public static class Setup
     {
         private const string DEV_CLSID = "{5C1B4A2E-7D3F-4E8A-9B61-2F0C8D7E4A13}";
 
         /// <summary>
         /// setup folder assistant.exe developer.dll
         /// </summary>
-        internal static int Run(string[] args)
+        public static int Run(string[] args)
         {
             if (args.Length < 4 || args[0] != "setup")
             {
@@ -24,7 +24,7 @@ namespace Stubs.SipTools
             }
             string root = Path.GetFullPath(args[1]);
             string assistant = Path.GetFullPath(args[2]);
-            string self = System.Reflection.Assembly.GetEntryAssembly().Location;
+            string self = typeof(Setup).Assembly.Location;
 
             // The SIP: its targets, its version and its tools below Generators.
             string sip = Path.Combine(root, "SIP");

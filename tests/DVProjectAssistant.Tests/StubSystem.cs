@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using DVProjectAssistant.DataModel;
+using Xunit;
+
+// The project model is one instance for the whole program, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DVProjectAssistant.Tests
+{
+    /// <summary>
+    /// The stand-in installation (stubs/SipTools setup) laid out once for all tests, and a fresh
+    /// project folder per test.
+    /// </summary>
+    internal static class StubSystem
+    {
+        private static readonly Lazy<string> mRoot = new Lazy<string>(() =>
+        {
+            string root = Path.Combine(Path.GetTempPath(), "dvpa_stubs_" + Guid.NewGuid().ToString("N"));
+            Stubs.SipTools.Setup.Run(new[] { "setup", root, typeof(Program).Assembly.Location, typeof(Interop.DaVinciDEVMAPLib.ApplicationClass).Assembly.Location });
+            return root;
+        });
+
+        public static string Root
+        {
+            get { return mRoot.Value; }
+        }
+
+        public static string Sip
+        {
+            get { return Path.Combine(Root, "SIP", "Generators", "Components"); }
+        }
+
+        public static string Input(string name)
+        {
+            return Path.Combine(Root, "Input", name);
+        }
+
+        public static string NewFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dvpa_test_" + Guid.NewGuid().ToString("N"))).FullName;
+        }
+
+        /// <summary>
+        /// A project from the defaults in a new folder, with the stand-in SIP and one ECU extract.
+        /// </summary>
+        public static IDataModel NewProject(string name)
+        {
+            Project.ResetProject();
+            Serialize.DeSerializer.LoadXml(Properties.Resources.Defaults, true);
+            IDataModel prj = Project.Instance;
+            prj.Additional.ProjectFolder = NewFolder();
+            prj.General.Name = name;
+            prj.Folders.SIP = Sip;
+            prj.Input.EcuTypeValue = EcuType.Single;
+            prj.Input.ECUEXs = new[] { Input("Ecu1.arxml") };
+            prj.Input.DisplayFiles = new[] { Input("Ecu1.arxml") };
+            prj.Input.ECUEXsToCreate = new[] { "Ecu1" };
+            prj.References.DvWs = "./Config/Developer/" + name + ".dcf";
+            prj.Additional.CreateStartmenuEntries = false;
+            return prj;
+        }
+    }
+}
