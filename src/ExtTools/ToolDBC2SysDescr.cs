@@ -10,7 +10,7 @@ namespace DVProjectAssistant.ExtTools
     /// files into an AUTOSAR system description and, when asked, one ECU extract per ECU instance,
     /// all written into a new temporary directory:
     /// <code>Dbc2SysDesc.exe -o "outDir" [-p "project"] [-e] [-a asrVersion] "file"...</code>
-    /// Output lines starting with [warning], [error] or [fatal] set the result, and so does a
+    /// Output lines starting with [warning], [error] or [fatal error] set the result, and so does a
     /// nonzero exit code.
     /// </summary>
     public class ToolDBC2SysDescr

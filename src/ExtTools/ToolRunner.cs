@@ -6,7 +6,7 @@ namespace DVProjectAssistant.ExtTools
 {
     /// <summary>
     /// Runs a command-line tool to its end and turns its tagged output lines into a result:
-    /// [fatal] gives FatalError, [error] or any line on stderr gives Error, [warning] gives
+    /// [fatal error] gives FatalError, [error] or any line on stderr gives Error, [warning] gives
     /// Warning, and a nonzero exit code makes at least an Error.
     /// </summary>
     internal static class ToolRunner
@@ -39,7 +39,7 @@ namespace DVProjectAssistant.ExtTools
                 foreach (string msg in outMsgs)
                 {
                     string tag = msg.Trim().ToLower();
-                    if (tag.StartsWith("[fatal]"))
+                    if (tag.StartsWith("[fatal"))
                         result = ReturnType.FatalError;
                     else if (tag.StartsWith("[error]") && result != ReturnType.FatalError)
                         result = ReturnType.Error;

@@ -2,8 +2,9 @@
 // machine setup an installation would leave. One program answers by the name it is started
 // under: the setup copies it under each tool's file name. Each tool reads the arguments the
 // assistant builds, writes the files the assistant then reads, derived from its inputs, prints
-// tagged lines ([warning], [error]) and returns 0 on success. An input file that contains the
-// text "[stub:error]" makes a tool report an error, so failing runs can be tried.
+// tagged lines ([warning], [error], [fatal error]) and returns 0 on success. An input file that
+// contains the text "[stub:error]" or "[stub:fatal]" makes a tool report an error or a fatal error,
+// so failing runs can be tried.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,6 +43,17 @@ namespace Stubs.SipTools
                 {
                     if (!File.Exists(file))
                         return Fail("input file not found: " + file);
+                }
+                foreach (string file in files.Concat(options.Values.Where(v => v != null && File.Exists(v))))
+                {
+                    if (File.ReadAllText(file).Contains("[stub:fatal]"))
+                    {
+                        Console.WriteLine("[fatal error] the input asks for a fatal error: " + file);
+                        // The caller reads the output asynchronously: give it time before exiting.
+                        Console.Out.Flush();
+                        System.Threading.Thread.Sleep(1000);
+                        return 2;
+                    }
                     if (File.ReadAllText(file).Contains("[stub:error]"))
                         return Fail("the input asks for an error: " + file);
                 }

@@ -42,11 +42,15 @@ namespace Stubs.SipTools
             Copy(self, Path.Combine(sip, "Generators", "GenTool_SystemDescriptionProcessor", "SystemDescriptionProcessor.exe"));
             Copy(self, Path.Combine(sip, "Generators", "GenTool_MecuOverlayUpdater", "MecuOverlayUpdater.exe"));
 
-            // The Developer tool, with its DLL interface beside it.
+            // The Developer tool, with its DLL interface beside it. The assistant looks for it in
+            // "Bin" and in "bin", which are one folder on Windows only.
             string developer = Path.Combine(root, "Developer");
             string devExe = Path.Combine(developer, "Bin", "DaVinciDEV.exe");
-            Copy(self, devExe);
-            Copy(Path.GetFullPath(args[3]), Path.Combine(developer, "Bin", "DVDevApp.dll"));
+            foreach (string bin in new[] { "Bin", "bin" })
+            {
+                Copy(self, Path.Combine(developer, bin, "DaVinciDEV.exe"));
+                Copy(Path.GetFullPath(args[3]), Path.Combine(developer, bin, "DVDevApp.dll"));
+            }
 
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Vector\DaVinci", "InstallPath", developer);
             Registry.SetValue(@"HKEY_CLASSES_ROOT\DaVinciDEV30.Application\CLSID", "", DEV_CLSID);

@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using DVProjectAssistant.AutomationInterface;
+using DVProjectAssistant.DataModel;
+using DVProjectAssistant.Forms;
+using DVProjectAssistant.Misc;
+using DVProjectAssistant.PerformSteps;
+using DVProjectAssistant.Serialize;
+using Xunit;
+
+namespace DVProjectAssistant.Tests
+{
+    /// <summary>
+    /// The procedures as Apply in the settings window starts them, through PerformFactory; the
+    /// progress windows close by themselves as they do for automation.
+    /// </summary>
+    public class ProcedureTests : IDisposable
+    {
+        public ProcedureTests()
+        {
+            ControllableFormManager.Instance.FormRegister += AutoClose;
+        }
+
+        public void Dispose()
+        {
+            ControllableFormManager.Instance.FormRegister -= AutoClose;
+        }
+
+        private static void AutoClose(ControllableForm form)
+        {
+            FrmPerformBase perform = form as FrmPerformBase;
+            if (perform != null)
+            {
+                perform.AutoClose = true;
+                perform.AutoCloseDialogResult = DialogResult.OK;
+            }
+        }
+
+        internal static string Create(string name)
+        {
+            IDataModel prj = StubSystem.NewProject(name);
+            prj.Additional.CreateDaVinciWorkspace = true;
+            IPerformSteps performer = PerformFactory.GetPerformer(Procedure.Create);
+            Assert.True(performer.Perform());
+            Assert.False(performer.ErrorOccurred, string.Join("\n", File.ReadAllLines(Path.Combine(prj.Additional.ProjectFolder, "Logs", "DVPA.log"))));
+            return Helper.GetPrjFilePath(prj);
+        }
+
+        [Fact]
+        public void CreateWritesTheFoldersTheEcucFilesTheWorkspaceTheProjectFileAndTheLog()
+        {
+            string dpa = Create("Demo");
+            string folder = Path.GetDirectoryName(dpa);
+            Assert.True(File.Exists(dpa));
+            Assert.True(File.Exists(Path.Combine(folder, "Config", "ECUC", "Demo.ecuc.arxml")));
+            Assert.True(File.Exists(Path.Combine(folder, "Config", "System", "Ecu1.arxml")));
+            Assert.True(File.Exists(Path.Combine(folder, "Config", "Developer", "Demo.dcf")));
+            Assert.True(File.Exists(Path.Combine(folder, "Logs", "DVPA.log")));
+        }
+
+        [Fact]
+        public void EditWritesAChangedSettingAndSavesTheWorkspaceInItsNewFormat()
+        {
+            string dpa = Create("Edited");
+            Project.ResetProject();
+            Assert.True(DeSerializer.Load(dpa, true));
+            Project.Instance.General.Author = "New Author";
+            Project.Instance.References.DvWs = "./Config/Developer/Edited.dev";
+
+            Assert.True(PerformFactory.GetPerformer(Procedure.Edit).Perform());
+
+            Project.ResetProject();
+            Assert.True(DeSerializer.Load(dpa, true));
+            Assert.Equal("New Author", Project.Instance.General.Author);
+            Assert.Contains("format=\"DEV\"", File.ReadAllText(Path.Combine(Path.GetDirectoryName(dpa), "Config", "Developer", "Edited.dev")));
+        }
+
+        [Fact]
+        public void UpdateRunsTheUpdateToolOnTheEcucFile()
+        {
+            string dpa = Create("Updated");
+            Project.ResetProject();
+            Assert.True(DeSerializer.Load(dpa, true));
+
+            Assert.True(PerformFactory.GetPerformer(Procedure.Update).Perform());
+
+            Assert.Contains("<UPDATE", File.ReadAllText(Path.Combine(Path.GetDirectoryName(dpa), "Config", "ECUC", "Updated.ecuc.arxml")));
+        }
+
+        [Fact]
+        public void AFailingUpdateStepRestoresTheProjectFile()
+        {
+            string dpa = Create("Restored");
+            string before = File.ReadAllText(dpa);
+            // The stand-in update tool reports a fatal error for this configurator project.
+            File.AppendAllText(Path.Combine(Path.GetDirectoryName(dpa), "Config", "ECUC", "Restored.ecuc.vdsxml"), "<!-- [stub:fatal] -->");
+            Project.ResetProject();
+            Assert.True(DeSerializer.Load(dpa, true));
+            Project.Instance.General.Author = "Lost";
+
+            PerformFactory.GetPerformer(Procedure.Update).Perform();
+
+            Assert.Equal(before, File.ReadAllText(dpa));
+        }
+    }
+}
