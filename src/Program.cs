@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.IO;
 
 using DVProjectAssistant.Misc;
+using DVProjectAssistant.Misc.LastEntry;
 using DVProjectAssistant.Properties;
 using Resources = DVProjectAssistant.Properties.Resources;
 
@@ -93,6 +94,17 @@ namespace DVProjectAssistant
                         // The form starts from the embedded default project, which the command
                         // line arguments then override.
                         frmMain.LoadProjectXml(Resources.Defaults, true);
+                        // The entries saved when a new project was cancelled are offered again.
+                        LastEntrySettingsHandler.Upgrade();
+                        if (LastEntrySettingsHandler.DoLastSettingsExist())
+                        {
+                            FrmLastEntryDialog lastEntryDialog = new FrmLastEntryDialog();
+                            lastEntryDialog.ShowDialog();
+                            if (lastEntryDialog.Handling == FrmLastEntryDialog.LastEntrySettingHandling.Use)
+                                LastEntrySettingsHandler.RestoreLastEntrySettings();
+                            else if (lastEntryDialog.Handling == FrmLastEntryDialog.LastEntrySettingHandling.Clear)
+                                LastEntrySettingsHandler.ClearSettings();
+                        }
                         if (!interpreter.IsEmpty)
                         {
                             frmMain.PreInit();

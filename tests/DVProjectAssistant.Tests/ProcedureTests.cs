@@ -15,25 +15,30 @@ namespace DVProjectAssistant.Tests
     /// The procedures as Apply in the settings window starts them, through PerformFactory; the
     /// progress windows close by themselves as they do for automation.
     /// </summary>
-    public class ProcedureTests : IDisposable
+    public class ProcedureTests
     {
-        public ProcedureTests()
+        /// <summary>
+        /// Runs a procedure as Apply does; its progress window closes by itself, as for automation.
+        /// </summary>
+        internal static bool Perform(Procedure procedure)
         {
-            ControllableFormManager.Instance.FormRegister += AutoClose;
-        }
-
-        public void Dispose()
-        {
-            ControllableFormManager.Instance.FormRegister -= AutoClose;
-        }
-
-        private static void AutoClose(ControllableForm form)
-        {
-            FrmPerformBase perform = form as FrmPerformBase;
-            if (perform != null)
+            ControllableFormManager.ControllableFormDelegate autoClose = form =>
             {
-                perform.AutoClose = true;
-                perform.AutoCloseDialogResult = DialogResult.OK;
+                FrmPerformBase perform = form as FrmPerformBase;
+                if (perform != null)
+                {
+                    perform.AutoClose = true;
+                    perform.AutoCloseDialogResult = DialogResult.OK;
+                }
+            };
+            ControllableFormManager.Instance.FormRegister += autoClose;
+            try
+            {
+                return PerformFactory.GetPerformer(procedure).Perform();
+            }
+            finally
+            {
+                ControllableFormManager.Instance.FormRegister -= autoClose;
             }
         }
 
@@ -41,9 +46,9 @@ namespace DVProjectAssistant.Tests
         {
             IDataModel prj = StubSystem.NewProject(name);
             prj.Additional.CreateDaVinciWorkspace = true;
-            IPerformSteps performer = PerformFactory.GetPerformer(Procedure.Create);
-            Assert.True(performer.Perform());
-            Assert.False(performer.ErrorOccurred, string.Join("\n", File.ReadAllLines(Path.Combine(prj.Additional.ProjectFolder, "Logs", "DVPA.log"))));
+            Logger.Instance.ResetMessages();
+            Assert.True(Perform(Procedure.Create));
+            Assert.DoesNotContain(LogMessages.LOG_NOK, File.ReadAllLines(Path.Combine(prj.Additional.ProjectFolder, "Logs", "DVPA.log")));
             return Helper.GetPrjFilePath(prj);
         }
 
@@ -68,7 +73,7 @@ namespace DVProjectAssistant.Tests
             Project.Instance.General.Author = "New Author";
             Project.Instance.References.DvWs = "./Config/Developer/Edited.dev";
 
-            Assert.True(PerformFactory.GetPerformer(Procedure.Edit).Perform());
+            Assert.True(Perform(Procedure.Edit));
 
             Project.ResetProject();
             Assert.True(DeSerializer.Load(dpa, true));
@@ -83,7 +88,7 @@ namespace DVProjectAssistant.Tests
             Project.ResetProject();
             Assert.True(DeSerializer.Load(dpa, true));
 
-            Assert.True(PerformFactory.GetPerformer(Procedure.Update).Perform());
+            Assert.True(Perform(Procedure.Update));
 
             Assert.Contains("<UPDATE", File.ReadAllText(Path.Combine(Path.GetDirectoryName(dpa), "Config", "ECUC", "Updated.ecuc.arxml")));
         }
@@ -99,7 +104,7 @@ namespace DVProjectAssistant.Tests
             Assert.True(DeSerializer.Load(dpa, true));
             Project.Instance.General.Author = "Lost";
 
-            PerformFactory.GetPerformer(Procedure.Update).Perform();
+            Perform(Procedure.Update);
 
             Assert.Equal(before, File.ReadAllText(dpa));
         }

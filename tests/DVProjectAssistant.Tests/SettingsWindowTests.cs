@@ -1,0 +1,82 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DVProjectAssistant.DataModel;
+using DVProjectAssistant.Forms;
+using DVProjectAssistant.Misc;
+using DVProjectAssistant.SettingsPanels;
+using Xunit;
+
+namespace DVProjectAssistant.Tests
+{
+    /// <summary>
+    /// The settings window as Program joins it, with its new panels.
+    /// </summary>
+    public class SettingsWindowTests
+    {
+        private static T Panel<T>(FrmPrjSettings form)
+        {
+            return form.SettingsPanels.OfType<T>().Single();
+        }
+
+        [Fact]
+        public void LoadingAProjectFileFillsThePanelsAndTheModel()
+        {
+            string dpa = ProcedureTests.Create("Loaded");
+            Project.ResetProject();
+            using (FrmPrjSettings form = new FrmPrjSettings())
+            {
+                form.OpMode = OperationMode.Edit;
+                Assert.True(form.LoadProjectFile(dpa, false));
+                Assert.Equal(Path.GetDirectoryName(dpa), Panel<UcSetPrjFolder>(form).Path);
+                Assert.Equal("./Config/ECUC", Panel<UcSetOutput>(form).Path);
+                Assert.Equal("./Logs", Panel<UcSetOutput>(form).Logs);
+                Assert.Equal("Loaded", Project.Instance.General.Name);
+            }
+        }
+
+        [Fact]
+        public void TheNewPanelsRefuseBadValues()
+        {
+            string folder = StubSystem.NewFolder();
+            File.WriteAllText(Path.Combine(folder, "Other.dpa"), "<ProjectAssistant/>");
+            UcSetPrjFolder prjFolder = new UcSetPrjFolder();
+            prjFolder.OpMode = OperationMode.Create;
+            foreach (string bad in new[] { "", "relative/folder", folder })
+            {
+                prjFolder.Path = bad;
+                Assert.False(prjFolder.Check(), bad);
+            }
+            prjFolder.Path = StubSystem.NewFolder();
+            Assert.True(prjFolder.Check());
+
+            UcSetOutput output = new UcSetOutput();
+            output.Path = "./Config/ECUC";
+            output.Templates = output.ASR = output.Logs = "./x";
+            Assert.True(output.Check());
+            output.Logs = "";
+            Assert.False(output.Check());
+            Assert.Equal(SettingsPanels.Resources.TTIP_ERROR_OUT_PATH_EMPTY, output.Errors.Single().Second);
+        }
+
+        [Fact]
+        public void CommandLinePresetsLockTheirFields()
+        {
+            string folder = StubSystem.NewFolder();
+            Project.ResetProject();
+            using (FrmPrjSettings form = new FrmPrjSettings())
+            {
+                form.OpMode = OperationMode.Create;
+                form.LoadProjectXml(Properties.Resources.Defaults, true);
+                form.PreInit();
+                int locks = SetArgsToProject.SetProject(new ArgumentsInterpreter(new Arguments(new[] { "-n", "-f", folder, "-w", "./Ws.dcf" })));
+                form.SetLockMode(locks);
+
+                UcSetPrjFolder prjFolder = Panel<UcSetPrjFolder>(form);
+                Assert.Equal(folder, prjFolder.Path);
+                Assert.True(prjFolder.Controls.OfType<TextBox>().Single().ReadOnly);
+                Assert.Equal("./Ws.dcf", Project.Instance.References.DvWs);
+            }
+        }
+    }
+}
