@@ -66,7 +66,7 @@ namespace Stubs.SipTools
                     case "Appl2Fbl": return Appl2Fbl(files);
                     case "SystemDescriptionProcessor":
                     case "MecuOverlayUpdater": return Stamp(name, files);
-                    default: return Fail("unknown tool name " + name);
+                    default: return Record(args);
                 }
             }
             catch (Exception ex)
@@ -177,6 +177,17 @@ namespace Stubs.SipTools
                 File.WriteAllText(fbl, "VERSION \"\"\nBU_: " + string.Join(" ", EcuInstances(file)) + "\n");
                 Console.WriteLine("[info] created " + fbl);
             }
+            return 0;
+        }
+
+        /// <summary>
+        /// Any other tool, such as the Developer tool or a configurator the launcher starts,
+        /// records how it was called in a file beside itself: name.calls.txt.
+        /// </summary>
+        private static int Record(string[] args)
+        {
+            string self = System.Reflection.Assembly.GetEntryAssembly().Location;
+            File.AppendAllText(self + ".calls.txt", string.Join(" ", args.Select(a => a.Contains(" ") ? "\"" + a + "\"" : a)) + Environment.NewLine);
             return 0;
         }
 

@@ -27,6 +27,7 @@ namespace DVProjectAssistant.Tests
                 FrmPerformBase perform = form as FrmPerformBase;
                 if (perform != null)
                 {
+                    perform.ShowDialogAsForm = false;
                     perform.AutoClose = true;
                     perform.AutoCloseDialogResult = DialogResult.OK;
                 }

@@ -1,0 +1,92 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DVProjectAssistant.AutomationInterface;
+using DVProjectAssistant.DataModel;
+using DVProjectAssistant.MiniAppLinks;
+using DVProjectAssistant.Misc;
+using DVProjectAssistant.Serialize;
+using DVProjectAssistant.SupportRequest;
+using Ionic.Zip;
+using Xunit;
+
+namespace DVProjectAssistant.Tests
+{
+    /// <summary>
+    /// The support request package, the launcher and the automation interface, each on a project
+    /// made by Create.
+    /// </summary>
+    public class JobTests
+    {
+        [Fact]
+        public void ThePackageHoldsTheChosenPartsAndNotTheOthers()
+        {
+            string dpa = ProcedureTests.Create("Packaged");
+            DialogModel model = new DialogModel();
+            model.ECUCFiles = true;
+            model.LogFiles = true;
+            model.TargetPath = Path.Combine(StubSystem.NewFolder(), "Packaged.zip");
+
+            new RequestPackageGenerator(model).BuildPackage(dpa);
+
+            using (ZipFile zip = ZipFile.Read(model.TargetPath))
+            {
+                string[] entries = zip.EntryFileNames.ToArray();
+                Assert.Contains("ECUC/Packaged.ecuc.arxml", entries);
+                Assert.Contains("Logs/DVPA.log", entries);
+                Assert.DoesNotContain(entries, e => e.StartsWith("Input/") || e.StartsWith("Developer/") || e.StartsWith("GenData/"));
+            }
+        }
+
+        private static Control Find(Form form, string name)
+        {
+            return form.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void TheLauncherEnablesTheLinksOfTheConfiguredToolsAndStartsThemWithTheProject()
+        {
+            string dpa = ProcedureTests.Create("Launched");
+            string dev = Path.Combine(StubSystem.Root, "Developer", "bin", "DaVinciDEV.exe");
+            Project.ResetProject();
+            Assert.True(DeSerializer.Load(dpa, true));
+            Project.Instance.Tools.DEV = dev;
+            Assert.True(Serializer.Save(dpa));
+            File.Delete(dev + ".calls.txt");
+
+            using (FrmMiniAppLinks launcher = new FrmMiniAppLinks())
+            {
+                Assert.True(launcher.LoadProjectFile(dpa));
+                // No configurator is set; the Developer tool and its workspace are.
+                Assert.False(Find(launcher, "btnConfigureBSW").Enabled);
+                Assert.True(Find(launcher, "btnConfigureSWC_RTE").Enabled);
+                Assert.True(Find(launcher, "btnEditProjectSettings").Enabled);
+
+                typeof(FrmMiniAppLinks).GetMethod("linkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(launcher, new object[] { Find(launcher, "llblConfSWC_RTE"), null });
+            }
+            for (int i = 0; i < 100 && !File.Exists(dev + ".calls.txt"); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal(dpa, File.ReadAllText(dev + ".calls.txt").Trim().Trim('"'));
+        }
+
+        [Fact]
+        public void AutomationChecksAProjectFileAndChangesItsEcucSplitter()
+        {
+            AutomationProjectAssistant assistant = new AutomationProjectAssistant();
+            string broken = Path.Combine(StubSystem.NewFolder(), "Broken.dpa");
+            File.WriteAllText(broken, "<ProjectAssistant><General/></ProjectAssistant>");
+            string errMsg;
+            assistant.CheckProjectFile(broken, out errMsg);
+            Assert.Contains(Serialize.Resources.MSG_ERR_NO_ENV_SEC, errMsg);
+
+            string dpa = ProcedureTests.Create("Split");
+            assistant.AddEcucSplitter(dpa, "CanIf", "./Config/ECUC/Split_Com.arxml", out errMsg);
+            Assert.Equal(string.Empty, errMsg);
+            Assert.Contains("<Module Name=\"CanIf\" />", File.ReadAllText(dpa));
+            assistant.RemoveEcucSplitter(dpa, "CanIf", out errMsg);
+            Assert.DoesNotContain("EcucSplitter", File.ReadAllText(dpa));
+        }
+    }
+}
