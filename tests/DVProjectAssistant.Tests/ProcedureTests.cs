@@ -22,6 +22,19 @@ namespace DVProjectAssistant.Tests
         /// </summary>
         internal static bool Perform(Procedure procedure)
         {
+            return WithAutoClose(() => PerformFactory.GetPerformer(procedure).Perform());
+        }
+
+        /// <summary>
+        /// Apply in the settings window, as the user clicks it.
+        /// </summary>
+        internal static void Apply(FrmPrjSettings form)
+        {
+            WithAutoClose(() => { form.HandleApply(); return true; });
+        }
+
+        private static bool WithAutoClose(Func<bool> run)
+        {
             ControllableFormManager.ControllableFormDelegate autoClose = form =>
             {
                 FrmPerformBase perform = form as FrmPerformBase;
@@ -35,7 +48,7 @@ namespace DVProjectAssistant.Tests
             ControllableFormManager.Instance.FormRegister += autoClose;
             try
             {
-                return PerformFactory.GetPerformer(procedure).Perform();
+                return run();
             }
             finally
             {

@@ -60,6 +60,35 @@ namespace DVProjectAssistant.Tests
         }
 
         [Fact]
+        public void ApplyInANewProjectCreatesItFromThePanels()
+        {
+            string folder = Path.Combine(StubSystem.NewFolder(), "Gui");
+            Project.ResetProject();
+            using (FrmPrjSettings form = new FrmPrjSettings())
+            {
+                form.OpMode = OperationMode.Create;
+                form.LoadProjectXml(Properties.Resources.Defaults, true);
+                Panel<UcSetGeneral>(form).PrjName = "Gui";
+                Panel<UcSetPrjFolder>(form).Path = folder;
+                UcSetSIP sip = Panel<UcSetSIP>(form);
+                sip.Path = StubSystem.Sip;
+                sip.Controller = "Tricore";
+                sip.Compiler = "Tasking";
+                sip.Derivative = "TC277";
+                UcSetInputFiles input = Panel<UcSetInputFiles>(form);
+                // As the Add button does with the chosen file.
+                input.AddFilesByHandleExtrAdd(new[] { StubSystem.Input("Ecu1.arxml") });
+                // The ECU instance to configure, as the user ticks it.
+                ((CheckedListBox)input.Controls.Find("ckbLstEcuInst", true).Single()).SetItemChecked(0, true);
+                Panel<UcSetStartmenu>(form).CreateEntries = false;
+
+                ProcedureTests.Apply(form);
+            }
+            Assert.True(File.Exists(Path.Combine(folder, "Gui.dpa")), string.Join("\n", Logger.Instance.GetMessages()));
+            Assert.True(File.Exists(Path.Combine(folder, "Config", "ECUC", "Gui.ecuc.arxml")));
+        }
+
+        [Fact]
         public void CommandLinePresetsLockTheirFields()
         {
             string folder = StubSystem.NewFolder();

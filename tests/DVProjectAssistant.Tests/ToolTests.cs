@@ -38,6 +38,20 @@ namespace DVProjectAssistant.Tests
         }
 
         [Fact]
+        public void TheLockLibraryReportsAnEcucFileAnotherProcessHolds()
+        {
+            string ecuc = Path.Combine(StubSystem.NewFolder(), "Locked.ecuc.arxml");
+            File.WriteAllText(ecuc, "<ECUC/>");
+            Assert.False(EcucLocking.EcucLocking.IsEcucLocked(ecuc));
+            using (System.Diagnostics.Process holder = System.Diagnostics.Process.Start("flock", "\"" + ecuc + "\" sleep 30"))
+            {
+                System.Threading.Thread.Sleep(500);
+                Assert.True(EcucLocking.EcucLocking.IsEcucLocked(ecuc));
+                holder.Kill();
+            }
+        }
+
+        [Fact]
         public void TheDeveloperToolIsFoundThroughItsRegistryEntries()
         {
             string devExe = Path.Combine(StubSystem.Root, "Developer", "bin", "DaVinciDEV.exe");
