@@ -122,5 +122,25 @@ namespace DVProjectAssistant.Tests
 
             Assert.Equal(before, File.ReadAllText(dpa));
         }
+
+        [Fact]
+        public void CreateFromAnExistingConfigurationCopiesItsFilesAndWritesTheProjectFile()
+        {
+            string old = StubSystem.NewFolder();
+            string ecuc = Path.Combine(old, "Old.ecuc.arxml");
+            File.WriteAllText(ecuc, "<AUTOSAR><SHORT-NAME>Old</SHORT-NAME></AUTOSAR>");
+            IDataModel prj = StubSystem.NewProject("Converted");
+            prj.References.DvWs = string.Empty;
+            prj.Input.ExistingEcucFiles = new[] { ecuc };
+            prj.Input.ExistingSystemFiles = new[] { StubSystem.Input("Ecu1.arxml") };
+            Logger.Instance.ResetMessages();
+
+            Assert.True(Perform(Procedure.CreateOutOfExisting), string.Join("\n", Logger.Instance.GetMessages()));
+
+            string folder = prj.Additional.ProjectFolder;
+            Assert.True(File.Exists(Path.Combine(folder, "Converted.dpa")));
+            Assert.True(File.Exists(Path.Combine(folder, "Config", "System", "Ecu1.arxml")));
+            Assert.NotEmpty(Directory.GetFiles(Path.Combine(folder, "Config", "ECUC")));
+        }
     }
 }
