@@ -4,7 +4,6 @@ using DVProjectAssistant.DataModel;
 using DVProjectAssistant.ExtTools;
 using DVProjectAssistant.Misc;
 using DVProjectAssistant.Misc.LastEntry;
-using DVProjectAssistant.Serialize;
 
 namespace DVProjectAssistant.Forms
 {
@@ -26,7 +25,6 @@ namespace DVProjectAssistant.Forms
             Logger.Instance.LogMessage(LogMessages.LOG_CRT);
             string prjFile = Helper.GetPrjFilePath(prj);
             string[] legacyFiles = GetLegacyFiles(prj);
-            string startMenuPrjPath = null;
 
             int folders = AddStep(LogMessages.LOG_CRT_FOLDERS);
             int legacy = AddStep(LogMessages.LOG_CRT_LEGACY_SYSTEM_DESCRIPTION);
@@ -48,16 +46,7 @@ namespace DVProjectAssistant.Forms
 
             if (prj.Additional.CreateStartmenuEntries)
             {
-                RunStep(startMenu, LogMessages.LOG_CRT_STARTMENU, () =>
-                {
-                    StartmenuEntryCreator creator = new StartmenuEntryCreator();
-                    if (string.IsNullOrEmpty(creator.CreateRoot()))
-                        return ReturnType.Error;
-                    startMenuPrjPath = creator.CreateProject(prj.General.Name);
-                    prj.Folders.StartMenuFolder = startMenuPrjPath;
-                    return string.IsNullOrEmpty(startMenuPrjPath) ? ReturnType.Error : ReturnType.Success;
-                });
-                RunStep(links, LogMessages.LOG_CRT_SHLNK, () => PerformHelper.CreateShellLinks(startMenuPrjPath) ? ReturnType.Success : ReturnType.Error);
+                CreateStartMenuEntries(prj, startMenu, links);
             }
             else
             {
@@ -65,12 +54,7 @@ namespace DVProjectAssistant.Forms
                 SkipStep(links);
             }
 
-            RunStep(prjFileStep, LogMessages.LOG_CRT_PRJ_FILE, () =>
-            {
-                bool saved = Serializer.Save(prjFile);
-                Serializer.LogSequence();
-                return saved ? ReturnType.Success : ReturnType.Error;
-            });
+            RunStep(prjFileStep, LogMessages.LOG_CRT_PRJ_FILE, () => SaveProjectFile(prjFile));
 
             if (prj.Additional.CreateDaVinciWorkspace)
             {

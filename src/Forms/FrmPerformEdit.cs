@@ -3,7 +3,6 @@ using System.IO;
 using DVProjectAssistant.DataModel;
 using DVProjectAssistant.ExtTools;
 using DVProjectAssistant.Misc;
-using DVProjectAssistant.Serialize;
 
 namespace DVProjectAssistant.Forms
 {
@@ -41,17 +40,7 @@ namespace DVProjectAssistant.Forms
             }
             else if (prj.Additional.CreateStartmenuEntries && string.IsNullOrEmpty(oldStartMenu))
             {
-                string startMenuPrjPath = null;
-                RunStep(startMenu, LogMessages.LOG_CRT_STARTMENU, () =>
-                {
-                    StartmenuEntryCreator creator = new StartmenuEntryCreator();
-                    if (string.IsNullOrEmpty(creator.CreateRoot()))
-                        return ReturnType.Error;
-                    startMenuPrjPath = creator.CreateProject(prj.General.Name);
-                    prj.Folders.StartMenuFolder = startMenuPrjPath;
-                    return string.IsNullOrEmpty(startMenuPrjPath) ? ReturnType.Error : ReturnType.Success;
-                });
-                RunStep(links, LogMessages.LOG_CRT_SHLNK, () => PerformHelper.CreateShellLinks(startMenuPrjPath) ? ReturnType.Success : ReturnType.Error);
+                CreateStartMenuEntries(prj, startMenu, links);
             }
             else
             {
@@ -59,12 +48,7 @@ namespace DVProjectAssistant.Forms
                 SkipStep(links);
             }
 
-            RunStep(prjFileStep, LogMessages.LOG_UPDATE_PRJ_FILE, () =>
-            {
-                bool saved = Serializer.Save(prjFile);
-                Serializer.LogSequence();
-                return saved ? ReturnType.Success : ReturnType.Error;
-            });
+            RunStep(prjFileStep, LogMessages.LOG_UPDATE_PRJ_FILE, () => SaveProjectFile(prjFile));
 
             if (oldDvWs != null && newDvWs != null && File.Exists(oldDvWs) && !string.Equals(oldDvWs, newDvWs, StringComparison.OrdinalIgnoreCase))
                 RunStep(dvws, LogMessages.LOG_WS_SAVE_AS, () => ToolDvDevAccess.Instance.CallSaveAs(prjFile, oldDvWs, newDvWs));

@@ -122,6 +122,31 @@ namespace DVProjectAssistant.Forms
             return result;
         }
 
+        protected static ReturnType SaveProjectFile(string prjFile)
+        {
+            bool saved = Serialize.Serializer.Save(prjFile);
+            Serialize.Serializer.LogSequence();
+            return saved ? ReturnType.Success : ReturnType.Error;
+        }
+
+        /// <summary>
+        /// Creates the project's start menu folder and its shell links, as two steps.
+        /// </summary>
+        protected void CreateStartMenuEntries(IDataModel prj, int startMenuStep, int linksStep)
+        {
+            string startMenuPrjPath = null;
+            RunStep(startMenuStep, LogMessages.LOG_CRT_STARTMENU, () =>
+            {
+                StartmenuEntryCreator creator = new StartmenuEntryCreator();
+                if (string.IsNullOrEmpty(creator.CreateRoot()))
+                    return ReturnType.Error;
+                startMenuPrjPath = creator.CreateProject(prj.General.Name);
+                prj.Folders.StartMenuFolder = startMenuPrjPath;
+                return string.IsNullOrEmpty(startMenuPrjPath) ? ReturnType.Error : ReturnType.Success;
+            });
+            RunStep(linksStep, LogMessages.LOG_CRT_SHLNK, () => PerformHelper.CreateShellLinks(startMenuPrjPath) ? ReturnType.Success : ReturnType.Error);
+        }
+
         /// <summary>
         /// Saves the log into the project's Logs folder and lets the user close the window.
         /// </summary>
