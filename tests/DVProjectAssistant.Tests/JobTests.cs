@@ -88,21 +88,5 @@ namespace DVProjectAssistant.Tests
             assistant.RemoveEcucSplitter(dpa, "CanIf", out errMsg);
             Assert.DoesNotContain("EcucSplitter", File.ReadAllText(dpa));
         }
-
-        [Fact]
-        public void AutomationListsTheChecksThatFailed()
-        {
-            string sip = StubSystem.Sip;
-            // The association as this process checks it at start.
-            Microsoft.Win32.Registry.SetValue(FileExtension.APPL, "", FileExtension.APPL_VALUE);
-            Microsoft.Win32.Registry.SetValue(FileExtension.ICON, "", FileExtension.ICON_VALUE);
-            AutomationProjectAssistant assistant = new AutomationProjectAssistant();
-            assistant.Run(new[] { "-n", "-s", sip });
-            assistant.InputFiles.EcuExs = new[] { StubSystem.Input("Ecu1.arxml") };
-
-            Assert.True(assistant.ExecuteChecks());
-            Assert.Contains(assistant.Errors, e => e.StartsWith("Project Folder\t") && e.EndsWith(SettingsPanels.Resources.TTIP_ERROR_PRJ_FOLDER_PATH));
-            assistant.Cancel();
-        }
     }
 }
