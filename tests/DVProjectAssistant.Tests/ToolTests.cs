@@ -55,17 +55,25 @@ namespace DVProjectAssistant.Tests
         public void TheDeveloperToolIsFoundThroughItsRegistryEntries()
         {
             string devExe = Path.Combine(StubSystem.Root, "Developer", "bin", "DaVinciDEV.exe");
+            // The availability is kept from the first look; look again now the entries are there.
+            typeof(ToolDvDEV).GetField("mIsDEVAvailableCalled", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
             ToolDvDevAccess access = ToolDvDevAccess.Instance;
-            access.SipReleaseVersion = 4;
-            Assert.True(access.IsInstanceAvailable);
-            Assert.Equal(devExe, access.GetPathToCurrentExe());
-            Assert.Equal(Path.Combine(StubSystem.Root, "Developer"), access.InstallPath);
-            // From release 16 on the executable the Tools panel names is reached through its DLL.
-            access.SipReleaseVersion = 16;
-            access.DevExecutable = devExe;
-            Assert.True(access.IsDllInstanceAvailable);
-            Assert.Equal(devExe, access.GetPathToCurrentExe());
-            access.SipReleaseVersion = 4;
+            try
+            {
+                access.SipReleaseVersion = 4;
+                Assert.True(access.IsInstanceAvailable);
+                Assert.Equal(devExe, access.GetPathToCurrentExe());
+                Assert.Equal(Path.Combine(StubSystem.Root, "Developer"), access.InstallPath);
+                // From release 16 on the executable the Tools panel names is reached through its DLL.
+                access.SipReleaseVersion = 16;
+                access.DevExecutable = devExe;
+                Assert.True(access.IsDllInstanceAvailable);
+                Assert.Equal(devExe, access.GetPathToCurrentExe());
+            }
+            finally
+            {
+                access.SipReleaseVersion = 4;
+            }
         }
     }
 }
