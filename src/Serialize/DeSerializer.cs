@@ -215,8 +215,12 @@ namespace DVProjectAssistant.Serialize
 
                 string tmpSys = Text(display, Resources.INPUT_FILE_TMP_SYS);
                 string tmpEcuEx = Text(display, Resources.INPUT_FILE_TMP_ECUEX);
-                prj.Input.TempSysDesc = tmpSys.Length > 0 ? Resolve(prjFolder, tmpSys) : null;
-                prj.Input.TempECUEX = tmpEcuEx.Length > 0 ? Resolve(prjFolder, tmpEcuEx) : null;
+                // Set only when written: a temporary system description hands the displayed files
+                // to the input panel once more.
+                if (tmpSys.Length > 0)
+                    prj.Input.TempSysDesc = Resolve(prjFolder, tmpSys);
+                if (tmpEcuEx.Length > 0)
+                    prj.Input.TempECUEX = Resolve(prjFolder, tmpEcuEx);
 
                 XmlNode legacy = display.SelectSingleNode(Resources.INPUT_DISPLAY_LEGACY_FILE_ASSIGNMENT);
                 if (legacy != null)
