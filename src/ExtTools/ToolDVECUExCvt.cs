@@ -18,7 +18,7 @@ namespace DVProjectAssistant.ExtTools
 
         public ReturnType Call(string inputFile, string outputFile)
         {
-            mToolPath = ToolFactory.FindToolExe(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles), Resources.DVECU_EX_CVT);
+            mToolPath = ToolFactory.FindToolExe(ToolFactory.CommonProgramFiles, Resources.DVECU_EX_CVT);
             if (string.IsNullOrEmpty(mToolPath))
             {
                 mOutMsgs.Add(LogMessages.LOG_EXE_NOT_FOUND);

@@ -260,7 +260,6 @@ namespace DVProjectAssistant.ExtTools
             mIsAvailableCalled = false;
             mIsAvailable = false;
             GC.Collect();
-            GC.WaitForFullGCComplete();
             GC.WaitForPendingFinalizers();
         }
 

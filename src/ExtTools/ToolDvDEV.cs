@@ -211,7 +211,6 @@ public sealed class ToolDvDEV : IToolDv {
         GC.Collect();
       
         /* wait for finalizers to finalize COM related memory */
-        GC.WaitForFullGCComplete();
         GC.WaitForPendingFinalizers();
     }
 

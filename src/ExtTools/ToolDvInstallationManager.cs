@@ -43,7 +43,7 @@ namespace DVProjectAssistant.ExtTools
                 // Fixed location below the common program files folder; when the file is absent
                 // mPathExe stays null and Exists is false.
                 mPathExe = Path.Combine(
-                    Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles),
+                    ToolFactory.CommonProgramFiles,
                     "Vector" + Path.DirectorySeparatorChar +
                     "DaVinci" + Path.DirectorySeparatorChar +
                     "ProjectAssistant" + Path.DirectorySeparatorChar +

@@ -132,7 +132,6 @@ namespace DVProjectAssistant.ExtTools
             // The collection runs after both instances are dropped so their finalizers can run
             // before this method returns.
             System.GC.Collect();
-            System.GC.WaitForFullGCComplete();
             System.GC.WaitForPendingFinalizers();
         }
 

@@ -189,7 +189,7 @@ namespace DVProjectAssistant.ExtTools
          try
          {
             // The expected location is <CommonProgramFiles>\Vector\DaVinci\ProjectAssistant\<exe>.
-            mPathExe = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles),
+            mPathExe = Path.Combine(ToolFactory.CommonProgramFiles,
                   "Vector" +
                   Path.DirectorySeparatorChar + "DaVinci" +
                   Path.DirectorySeparatorChar + "ProjectAssistant" +

@@ -43,6 +43,20 @@ namespace DVProjectAssistant.ExtTools
         }
 
         /// <summary>
+        /// The common program files folder, below which the shared tools are installed. Where the
+        /// system names none (Mono off Windows), the CommonProgramFiles environment variable, which
+        /// Windows sets to the same folder.
+        /// </summary>
+        public static string CommonProgramFiles
+        {
+            get
+            {
+                string path = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
+                return string.IsNullOrEmpty(path) ? Environment.GetEnvironmentVariable("CommonProgramFiles") ?? string.Empty : path;
+            }
+        }
+
+        /// <summary>
         /// Returns the first match under the folder and all its subfolders, or an empty string when
         /// nothing matches or the search throws, for example on a missing folder.
         /// </summary>

@@ -94,7 +94,7 @@ namespace DVProjectAssistant.ExtTools
         {
             ReturnType retVal = ReturnType.Success;
             // Check Configuration
-            mToolPath = ToolFactory.FindToolExe(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles), Resources.SYSDESCR_TO_ECUEX);
+            mToolPath = ToolFactory.FindToolExe(ToolFactory.CommonProgramFiles, Resources.SYSDESCR_TO_ECUEX);
 
             // the tool was not found
             if (String.IsNullOrEmpty(mToolPath))

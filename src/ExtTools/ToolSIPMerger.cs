@@ -20,7 +20,7 @@ namespace DVProjectAssistant.ExtTools
         {
             // Starts from the machine-wide Common Files folder; Initialize appends the fixed
             // sub-path to the merger executable.
-            mPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
+            mPath = ToolFactory.CommonProgramFiles;
             mProcessExited = false;
             mExitCode = 0;
             mToolPath = null;

@@ -116,7 +116,7 @@ namespace DVProjectAssistant.ExtTools
 
             // The tool is looked up under the common program files folder each time; an empty
             // result ends the call before anything runs.
-            mToolPath = ToolFactory.FindToolExe(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles), Resources.SYSDESCR_TO_ECUEX);
+            mToolPath = ToolFactory.FindToolExe(ToolFactory.CommonProgramFiles, Resources.SYSDESCR_TO_ECUEX);
 
             // Did we find the SysDescr-To-ECUEx tool?
             if (String.IsNullOrEmpty(mToolPath))
@@ -222,7 +222,7 @@ namespace DVProjectAssistant.ExtTools
             ReturnType retVal = ReturnType.Success;
 
             // Unlike Call, this runs the tool once for all inputs and clusters together.
-            mToolPath = ToolFactory.FindToolExe(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles), Resources.SYSDESCR_TO_ECUEX);
+            mToolPath = ToolFactory.FindToolExe(ToolFactory.CommonProgramFiles, Resources.SYSDESCR_TO_ECUEX);
 
             // Did we find the ECUExtract tools?
             if (String.IsNullOrEmpty(mToolPath))

@@ -253,7 +253,7 @@ namespace DVProjectAssistant.SupportRequest
 
             // Based on the Common Program Files folder, so a 32-bit process on 64-bit Windows gets
             // the x86 variant.
-            string programFilesFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
+            string programFilesFolder = DVProjectAssistant.ExtTools.ToolFactory.CommonProgramFiles;
 
             // build the path
             retVal = Path.Combine(programFilesFolder, "Vector");

@@ -1,6 +1,6 @@
-// Stand-in for the command-line tools of a Software Integration Package (SIP) and for the
-// machine setup an installation would leave. One program answers by the name it is started
-// under: the setup copies it under each tool's file name. Each tool reads the arguments the
+// Stand-in for the command-line tools of a Software Integration Package (SIP), for the SIP merger
+// and for the machine setup an installation would leave. One program answers by the name it is
+// started under: the setup copies it under each tool's file name. Each tool reads the arguments the
 // assistant builds, writes the files the assistant then reads, derived from its inputs, prints
 // tagged lines ([warning], [error], [fatal error]) and returns 0 on success. An input file that
 // contains the text "[stub:error]" or "[stub:fatal]" makes a tool report an error or a fatal error,
@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
+using Microsoft.Win32;
 
 namespace Stubs.SipTools
 {
@@ -66,6 +67,7 @@ namespace Stubs.SipTools
                     case "Appl2Fbl": return Appl2Fbl(files);
                     case "SystemDescriptionProcessor":
                     case "MecuOverlayUpdater": return Stamp(name, files);
+                    case "PackageMerger": return MergeSips();
                     default: return Record(args);
                 }
             }
@@ -188,6 +190,37 @@ namespace Stubs.SipTools
         {
             string self = System.Reflection.Assembly.GetEntryAssembly().Location;
             File.AppendAllText(self + ".calls.txt", string.Join(" ", args.Select(a => a.Contains(" ") ? "\"" + a + "\"" : a)) + Environment.NewLine);
+            return 0;
+        }
+
+        /// <summary>
+        /// The SIP merger: merges the registered SIPs into a new folder beside the first one, a
+        /// later SIP's files replacing an earlier one's, and registers it as MergedSIP1, 2, ...
+        /// </summary>
+        private static int MergeSips()
+        {
+            using (RegistryKey sips = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Vector\DaVinci\SIPs"))
+            {
+                string[] names = sips.GetSubKeyNames();
+                string[] paths = names.Select(n => (string)sips.OpenSubKey(n).GetValue("Path")).Where(Directory.Exists).ToArray();
+                if (paths.Length == 0)
+                    return Fail("no SIP is registered");
+                int number = 1;
+                while (names.Contains("MergedSIP" + number, StringComparer.OrdinalIgnoreCase))
+                    number++;
+                string merged = Path.Combine(Path.GetDirectoryName(paths[0].TrimEnd(Path.DirectorySeparatorChar)), "MergedSIP" + number);
+                foreach (string sip in paths)
+                {
+                    foreach (string file in Directory.GetFiles(sip, "*", SearchOption.AllDirectories))
+                    {
+                        string target = Path.Combine(merged, file.Substring(sip.TrimEnd(Path.DirectorySeparatorChar).Length + 1));
+                        Directory.CreateDirectory(Path.GetDirectoryName(target));
+                        File.Copy(file, target, true);
+                    }
+                }
+                sips.CreateSubKey("MergedSIP" + number).SetValue("Path", merged);
+                Console.WriteLine("[info] merged " + string.Join(", ", paths) + " into " + merged);
+            }
             return 0;
         }
 

@@ -1,7 +1,7 @@
 // Part of the SIP tools stand-in: lays out on this machine what an installation would leave
-// for the assistant: a SIP folder with its tools, a Developer tool installation, their registry
-// entries in Mono's registry, the .dpa file association that RegisterDPA.exe would write, and two
-// sample input files.
+// for the assistant: a SIP folder with its tools, a Developer tool installation, the shared tools
+// (SIP merger, installation manager), their registry entries in Mono's registry, the .dpa file
+// association that RegisterDPA.exe would write, and two sample input files.
 using System;
 using System.IO;
 using Microsoft.Win32;
@@ -52,6 +52,13 @@ namespace Stubs.SipTools
                 Copy(Path.GetFullPath(args[3]), Path.Combine(developer, bin, "DVDevApp.dll"));
             }
 
+            // The shared tools below the common program files folder, which the assistant takes
+            // from the CommonProgramFiles variable off Windows: the SIP merger and the Developer
+            // installation manager, which records how it is called.
+            string common = Path.Combine(root, "CommonFiles", "Vector", "DaVinci");
+            Copy(self, Path.Combine(common, "PackageMerger", "PackageMerger.exe"));
+            Copy(self, Path.Combine(common, "ProjectAssistant", "DVInstallationManager.exe"));
+
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Vector\DaVinci", "InstallPath", developer);
             Registry.SetValue(@"HKEY_CLASSES_ROOT\DaVinciDEV30.Application\CLSID", "", DEV_CLSID);
             Registry.SetValue(@"HKEY_CLASSES_ROOT\CLSID\" + DEV_CLSID + @"\LocalServer32", "", devExe);
@@ -73,6 +80,7 @@ namespace Stubs.SipTools
             Console.WriteLine("SIP: " + sip);
             Console.WriteLine("Developer tool: " + devExe);
             Console.WriteLine("Inputs: " + input);
+            Console.WriteLine("CommonProgramFiles=" + Path.Combine(root, "CommonFiles"));
             return 0;
         }
 

@@ -32,6 +32,8 @@ namespace DVProjectAssistant.Tests
                 Assert.Equal("./Config/ECUC", Panel<UcSetOutput>(form).Path);
                 Assert.Equal("./Logs", Panel<UcSetOutput>(form).Logs);
                 Assert.Equal("Loaded", Project.Instance.General.Name);
+                // The extract, named in the input and in the display list, is taken once.
+                Assert.Single(Project.Instance.Input.ECUEXs);
             }
         }
 
@@ -86,6 +88,41 @@ namespace DVProjectAssistant.Tests
             }
             Assert.True(File.Exists(Path.Combine(folder, "Gui.dpa")), string.Join("\n", Logger.Instance.GetMessages()));
             Assert.True(File.Exists(Path.Combine(folder, "Config", "ECUC", "Gui.ecuc.arxml")));
+        }
+
+        [Fact]
+        public void MergingSipsSelectsTheSipTheMergerRegistered()
+        {
+            Assert.True(Directory.Exists(StubSystem.Sip));
+            using (UcSetSIP panel = new UcSetSIP())
+            {
+                panel.MergeSips();
+                ComboBox installed = (ComboBox)panel.Controls.Find("cmbPathReg", true).Single();
+                try
+                {
+                    Assert.StartsWith("mergedsip", installed.Text, System.StringComparison.OrdinalIgnoreCase);
+                    Assert.True(File.Exists(Path.Combine(new RegSIPSearcher().GetSIPByName(installed.Text).Path, "SupportedTargets.xml")));
+                }
+                finally
+                {
+                    Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(Misc.Resources.REG_PATH_SIPS_CFG + "\\" + installed.Text, false);
+                }
+            }
+        }
+
+        [Fact]
+        public void ChoosingTheDeveloperToolRunsTheInstallationManagerAndShowsTheActiveTool()
+        {
+            string manager = Path.Combine(StubSystem.Root, "CommonFiles", "Vector", "DaVinci", "ProjectAssistant", "DVInstallationManager.exe");
+            using (UcSetTools panel = new UcSetTools())
+            {
+                Button choose = (Button)panel.Controls.Find("btnOpenDEV", true).Single();
+                Assert.True(choose.Enabled);
+                choose.PerformClick();
+                Assert.Equal("-noPACheck", File.ReadAllText(manager + ".calls.txt").Trim());
+                Assert.Equal(ExtTools.ToolDvDevAccess.Instance.GetPathToCurrentExe(), panel.DEV);
+                Assert.True(File.Exists(panel.DEV));
+            }
         }
 
         [Fact]

@@ -18,6 +18,8 @@ namespace DVProjectAssistant.Tests
         {
             string root = Path.Combine(Path.GetTempPath(), "dvpa_stubs_" + Guid.NewGuid().ToString("N"));
             Stubs.SipTools.Setup.Run(new[] { "setup", root, typeof(Program).Assembly.Location, typeof(Interop.DaVinciDEVMAPLib.ApplicationClass).Assembly.Location });
+            // Where the shared tools are found off Windows, as the start command sets it.
+            Environment.SetEnvironmentVariable("CommonProgramFiles", Path.Combine(root, "CommonFiles"));
             return root;
         });
 
