@@ -88,5 +88,34 @@ namespace DVProjectAssistant.Tests
             assistant.RemoveEcucSplitter(dpa, "CanIf", out errMsg);
             Assert.DoesNotContain("EcucSplitter", File.ReadAllText(dpa));
         }
+
+        [Fact]
+        public void AutomationErrorsListTheChecksThatFailed()
+        {
+            string dpa = ProcedureTests.Create("Checked");
+            // The association as this process checks it at start.
+            Microsoft.Win32.Registry.SetValue(FileExtension.APPL, "", FileExtension.APPL_VALUE);
+            Microsoft.Win32.Registry.SetValue(FileExtension.ICON, "", FileExtension.ICON_VALUE);
+            AutomationProjectAssistant assistant = new AutomationProjectAssistant();
+            // Edit, so that Cancel keeps no last entries for the next start.
+            assistant.Run(new[] { "-e", "-p", dpa });
+            try
+            {
+                // The project names no environment yet.
+                assistant.SIP.Controller = "Tricore";
+                assistant.SIP.Compiler = "Tasking";
+                assistant.SIP.Derivative = "TC277";
+                // ExecuteChecks answers whether a check failed.
+                Assert.False(assistant.ExecuteChecks());
+                Assert.Empty(assistant.Errors);
+                assistant.Output.Logs = "";
+                Assert.True(assistant.ExecuteChecks());
+                Assert.Equal("Output Paths\tLogs:\t" + SettingsPanels.Resources.TTIP_ERROR_OUT_PATH_EMPTY, assistant.Errors.Single());
+            }
+            finally
+            {
+                assistant.Cancel();
+            }
+        }
     }
 }
