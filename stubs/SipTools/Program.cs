@@ -1,10 +1,10 @@
-// Stand-in for the command-line tools of a Software Integration Package (SIP), for the SIP merger
-// and for the machine setup an installation would leave. One program answers by the name it is
-// started under: the setup copies it under each tool's file name. Each tool reads the arguments the
-// assistant builds, writes the files the assistant then reads, derived from its inputs, prints
-// tagged lines ([warning], [error], [fatal error]) and returns 0 on success. An input file that
-// contains the text "[stub:error]" or "[stub:fatal]" makes a tool report an error or a fatal error,
-// so failing runs can be tried.
+// Stand-in for the command-line tools of a Software Integration Package (SIP), for the shared tools
+// (ECU extract generator, SIP merger) and for the machine setup an installation would leave. One
+// program answers by the name it is started under: the setup copies it under each tool's file
+// name. Each tool reads the arguments the assistant builds, writes the files the assistant then
+// reads, derived from its inputs, prints tagged lines ([warning], [error], [fatal error]) and
+// returns 0 on success. An input file that contains the text "[stub:error]" or "[stub:fatal]"
+// makes a tool report an error or a fatal error, so failing runs can be tried.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,7 +17,7 @@ namespace Stubs.SipTools
 {
     internal static class Program
     {
-        private static readonly string[] ValueOptions = { "-p", "-o", "-l", "-mecu", "-imc", "-w", "-c", "-i", "-a" };
+        private static readonly string[] ValueOptions = { "-p", "-o", "-l", "-mecu", "-imc", "-w", "-c", "-i", "-a", "-m" };
 
         private static int Main(string[] args)
         {
@@ -26,7 +26,7 @@ namespace Stubs.SipTools
             List<string> files = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
-                if (ValueOptions.Contains(args[i]) && i + 1 < args.Length)
+                if (ValueOptions.Contains(args[i]) && i + 1 < args.Length && !args[i + 1].StartsWith("-"))
                     options[args[i]] = args[++i];
                 else if (args[i].StartsWith("-"))
                     options[args[i]] = null;
@@ -68,6 +68,7 @@ namespace Stubs.SipTools
                     case "SystemDescriptionProcessor":
                     case "MecuOverlayUpdater": return Stamp(name, files);
                     case "PackageMerger": return MergeSips();
+                    case "DVEcuExGen": return EcuExGen(options, files);
                     default: return Record(args);
                 }
             }
@@ -190,6 +191,31 @@ namespace Stubs.SipTools
         {
             string self = System.Reflection.Assembly.GetEntryAssembly().Location;
             File.AppendAllText(self + ".calls.txt", string.Join(" ", args.Select(a => a.Contains(" ") ? "\"" + a + "\"" : a)) + Environment.NewLine);
+            return 0;
+        }
+
+        /// <summary>
+        /// The ECU extract generator, which also merges extracts: writes the extract (-a) with the
+        /// ECU instance that -m names first, or without -m with every ECU instance of the inputs.
+        /// </summary>
+        private static int EcuExGen(Dictionary<string, string> options, List<string> files)
+        {
+            string output = Value(options, "-a");
+            if (output == null || files.Count == 0)
+                return Fail("usage: file... -a extract [-m ecu] [-o folder] [-l log]");
+            List<string> ecus = files.SelectMany(EcuInstances).Distinct().ToList();
+            string ecu = Value(options, "-m");
+            if (ecu != null)
+            {
+                ecu = ecu.Split(' ')[0];
+                if (!ecus.Contains(ecu))
+                    return Fail("no ECU instance " + ecu + " in the inputs");
+                ecus = new List<string> { ecu };
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(output)));
+            WriteSystemDescription(output, ecus, null);
+            WriteLog(Value(options, "-l"), "extract " + output + " from " + string.Join(", ", files));
+            Console.WriteLine("[info] created " + output);
             return 0;
         }
 

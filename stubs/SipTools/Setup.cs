@@ -1,7 +1,7 @@
 // Part of the SIP tools stand-in: lays out on this machine what an installation would leave
 // for the assistant: a SIP folder with its tools, a Developer tool installation, the shared tools
-// (SIP merger, installation manager), their registry entries in Mono's registry, the .dpa file
-// association that RegisterDPA.exe would write, and two sample input files.
+// (ECU extract generator, SIP merger, installation manager), their registry entries in Mono's
+// registry, the .dpa file association that RegisterDPA.exe would write, and two sample input files.
 using System;
 using System.IO;
 using Microsoft.Win32;
@@ -53,9 +53,10 @@ namespace Stubs.SipTools
             }
 
             // The shared tools below the common program files folder, which the assistant takes
-            // from the CommonProgramFiles variable off Windows: the SIP merger and the Developer
-            // installation manager, which records how it is called.
+            // from the CommonProgramFiles variable off Windows: the ECU extract generator, the SIP
+            // merger and the Developer installation manager, which records how it is called.
             string common = Path.Combine(root, "CommonFiles", "Vector", "DaVinci");
+            Copy(self, Path.Combine(common, "ProjectAssistant", "DVEcuExGen", "DVEcuExGen.exe"));
             Copy(self, Path.Combine(common, "PackageMerger", "PackageMerger.exe"));
             Copy(self, Path.Combine(common, "ProjectAssistant", "DVInstallationManager.exe"));
 

@@ -108,6 +108,25 @@ namespace DVProjectAssistant.Tests
         }
 
         [Fact]
+        public void UpdateMakesTheExtractOfASystemDescriptionAndMergesItWithTheProjectsExtract()
+        {
+            string dpa = Create("FromSystem");
+            string folder = Path.GetDirectoryName(dpa);
+            string system = Path.Combine(folder, "System.arxml");
+            File.WriteAllText(system, "<AUTOSAR xmlns=\"http://autosar.org/schema/r4.0\"><ECU-INSTANCE><SHORT-NAME>Ecu1</SHORT-NAME></ECU-INSTANCE>" +
+                "<ECU-INSTANCE><SHORT-NAME>Gateway</SHORT-NAME></ECU-INSTANCE></AUTOSAR>");
+            Project.ResetProject();
+            Assert.True(DeSerializer.Load(dpa, true));
+            Project.Instance.Input.SysDescs = new[] { system };
+
+            Perform(Procedure.Update);
+
+            string merged = Path.Combine(folder, "Config", "System", "MergedFiles.arxml");
+            Assert.Equal(new[] { "Ecu1" }, Helper.ExtractECUInstances(merged, false));
+            Assert.Contains(merged, File.ReadAllText(Path.Combine(folder, "Config", "ECUC", "FromSystem.ecuc.arxml")));
+        }
+
+        [Fact]
         public void AFailingUpdateStepRestoresTheProjectFile()
         {
             string dpa = Create("Restored");
