@@ -225,21 +225,22 @@ namespace Stubs.SipTools
         /// </summary>
         private static int MergeSips()
         {
-            using (RegistryKey sips = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Vector\DaVinci\SIPs"))
+            using (RegistryKey sips = Registry.LocalMachine.CreateSubKey(Setup.SIPS_KEY))
             {
                 string[] names = sips.GetSubKeyNames();
-                string[] paths = names.Select(n => (string)sips.OpenSubKey(n).GetValue("Path")).Where(Directory.Exists).ToArray();
+                string[] paths = names.Select(n => (string)sips.OpenSubKey(n).GetValue("Path")).Where(Directory.Exists)
+                    .Select(p => p.TrimEnd(Path.DirectorySeparatorChar)).ToArray();
                 if (paths.Length == 0)
                     return Fail("no SIP is registered");
                 int number = 1;
                 while (names.Contains("MergedSIP" + number, StringComparer.OrdinalIgnoreCase))
                     number++;
-                string merged = Path.Combine(Path.GetDirectoryName(paths[0].TrimEnd(Path.DirectorySeparatorChar)), "MergedSIP" + number);
+                string merged = Path.Combine(Path.GetDirectoryName(paths[0]), "MergedSIP" + number);
                 foreach (string sip in paths)
                 {
                     foreach (string file in Directory.GetFiles(sip, "*", SearchOption.AllDirectories))
                     {
-                        string target = Path.Combine(merged, file.Substring(sip.TrimEnd(Path.DirectorySeparatorChar).Length + 1));
+                        string target = Path.Combine(merged, file.Substring(sip.Length + 1));
                         Directory.CreateDirectory(Path.GetDirectoryName(target));
                         File.Copy(file, target, true);
                     }

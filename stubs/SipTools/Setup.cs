@@ -10,6 +10,8 @@ namespace Stubs.SipTools
 {
     public static class Setup
     {
+        /// <summary>The registry key below HKLM that holds one subkey a registered SIP.</summary>
+        internal const string SIPS_KEY = @"SOFTWARE\Vector\DaVinci\SIPs";
         private const string DEV_CLSID = "{5C1B4A2E-7D3F-4E8A-9B61-2F0C8D7E4A13}";
 
         /// <summary>
@@ -63,7 +65,7 @@ namespace Stubs.SipTools
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Vector\DaVinci", "InstallPath", developer);
             Registry.SetValue(@"HKEY_CLASSES_ROOT\DaVinciDEV30.Application\CLSID", "", DEV_CLSID);
             Registry.SetValue(@"HKEY_CLASSES_ROOT\CLSID\" + DEV_CLSID + @"\LocalServer32", "", devExe);
-            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Vector\DaVinci\SIPs\StubSIP", "Path", sip);
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + SIPS_KEY + @"\StubSIP", "Path", sip);
 
             // The .dpa file association, as RegisterDPA.exe writes it.
             Registry.SetValue(@"HKEY_CLASSES_ROOT\Fabrikam.DVPA\shell\open\command", "", assistant + " -a -p \"%1\"");
