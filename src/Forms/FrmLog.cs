@@ -11,6 +11,8 @@ namespace DVProjectAssistant.Forms
         public FrmLog()
         {
             InitializeComponent();
+            // A log opened with Show() is no dialog, so its DialogResult alone does not close it.
+            btnClose.Click += (sender, e) => Close();
         }
 
         public void SetMessages(string[] messages)

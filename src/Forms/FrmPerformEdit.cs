@@ -22,6 +22,9 @@ namespace DVProjectAssistant.Forms
         {
             IDataModel prj = Project.Instance;
             Logger.Instance.LogMessage(LogMessages.LOG_EDT);
+            // As in the update, the program's own lock on the project file is released before the
+            // file is read and saved.
+            ProjectFileHandler.UnLockFile();
             string prjFile = Helper.GetPrjFilePath(prj);
             // The workspace as the project file still names it, before the save below.
             string oldDvWs = File.Exists(prjFile) ? Helper.GetExistingDvWsFromDpaFile(prjFile) : null;

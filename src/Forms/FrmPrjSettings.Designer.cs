@@ -314,7 +314,6 @@ namespace DVProjectAssistant.Forms
 			// 
 			this.btnApply.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
 			this.btnApply.BackColor = System.Drawing.SystemColors.Control;
-			this.btnApply.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnApply.Location = new System.Drawing.Point(402, 441);
 			this.btnApply.Name = "btnApply";
 			this.btnApply.Size = new System.Drawing.Size(75, 23);

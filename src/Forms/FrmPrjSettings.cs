@@ -208,9 +208,8 @@ namespace DVProjectAssistant.Forms
         }
 
         /// <summary>
-        /// When the Click handler runs, WinForms has already set the form's DialogResult from the
-        /// button: OK for Apply, Cancel for Cancel. HandleApply sets it back to None to keep the
-        /// dialog open.
+        /// Cancel carries DialogResult Cancel. Apply carries none: HandleApply sets OK where Apply
+        /// has passed, and None where it failed, which keeps the dialog open.
         /// </summary>
         private void btn_Click(object sender, EventArgs e)
         {
@@ -495,14 +494,14 @@ namespace DVProjectAssistant.Forms
                     var myPf = PerformFactory.GetPerformer(Procedure.Update);
                     if (myPf != null)
                     {
-                        // Update and edit look only at Perform's return value. On success,
-                        // DialogResult stays as the button set it.
+                        // Update and edit look only at Perform's return value.
                         if (!myPf.Perform())
                         {
                             DialogResult = DialogResult.None;
                             return;
                         }
                     }
+                    DialogResult = DialogResult.OK;
                 }
                 else if (mOpMode == OperationMode.Edit || mOpMode == OperationMode.Edit_FlexRayFBL)
                 {
@@ -515,6 +514,7 @@ namespace DVProjectAssistant.Forms
                             return;
                         }
                     }
+                    DialogResult = DialogResult.OK;
                 }
                 else if (mOpMode == OperationMode.CreateOutOfExisting || mOpMode == OperationMode.CreateOutOfExisting_FlexRayFBL)
                 {
@@ -678,7 +678,7 @@ namespace DVProjectAssistant.Forms
 
         /// <summary>
         /// Maps the current mode and the new SIP type to a mode. FBL_Fr adds the FlexRay variant
-        /// and FBL removes it. Any other combination goes back to mOldOpMode.
+        /// and any other SIP type removes it. Any other combination goes back to mOldOpMode.
         /// </summary>
         private void ucSetSIP_SIPTypeChanged(object sender, SettingChangedEventArgs<SIPType> e)
         {
@@ -687,7 +687,7 @@ namespace DVProjectAssistant.Forms
             {
                 tmpOpMode = OperationMode.CreateOutOfExisting_FlexRayFBL;
             }
-            else if (this.OpMode == OperationMode.CreateOutOfExisting && e.Value == SIPType.FBL_Telbevo)
+            else if (this.OpMode == OperationMode.CreateOutOfExisting && e.Value != SIPType.FBL_Fr)
             {
                 tmpOpMode = OperationMode.CreateOutOfExisting;
             }
@@ -695,7 +695,7 @@ namespace DVProjectAssistant.Forms
             {
                 tmpOpMode = OperationMode.Edit_FlexRayFBL;
             }
-            else if (this.OpMode == OperationMode.Edit && e.Value == SIPType.FBL_Telbevo)
+            else if (this.OpMode == OperationMode.Edit && e.Value != SIPType.FBL_Fr)
             {
                 tmpOpMode = OperationMode.Edit;
             }
@@ -703,7 +703,7 @@ namespace DVProjectAssistant.Forms
             {
                 tmpOpMode = OperationMode.Update_FlexRayFBL;
             }
-            else if (this.OpMode == OperationMode.Update && e.Value == SIPType.FBL_Telbevo)
+            else if (this.OpMode == OperationMode.Update && e.Value != SIPType.FBL_Fr)
             {
                 tmpOpMode = OperationMode.Update;
             }
@@ -711,7 +711,7 @@ namespace DVProjectAssistant.Forms
             {
                 tmpOpMode = OperationMode.FlexRayFBL;
             }
-            else if(this.OpMode == OperationMode.Edit_FlexRayFBL && e.Value == SIPType.FBL_Telbevo)
+            else if(this.OpMode == OperationMode.Edit_FlexRayFBL && e.Value != SIPType.FBL_Fr)
             {
                 tmpOpMode = OperationMode.Edit;
             }

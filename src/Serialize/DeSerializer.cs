@@ -124,6 +124,9 @@ namespace DVProjectAssistant.Serialize
                 prj.Additional.ProjectFolder = prjFolder;
             }
 
+            // The SIP comes before the environment: in Edit, choosing the SIP in the settings
+            // window refills the platform lists and clears their texts.
+            prj.Folders.SIP = Text(folders, Resources.XPATH_CUR_SIP);
             prj.Environment.Controller = Text(env, Resources.XPATH_CUR_PLATFORM);
             prj.Environment.Compiler = Text(env, Resources.XPATH_CUR_COMPILER);
             prj.Environment.Derivative = Text(env, Resources.XPATH_CUR_DERIVATIVE);
@@ -138,7 +141,6 @@ namespace DVProjectAssistant.Serialize
             prj.Folders.Source = Text(folders, Resources.XPATH_CUR_SOURCE);
             prj.Folders.SrvComps = Text(folders, Resources.XPATH_CUR_SRVCOMP);
             prj.Folders.Logs = Text(folders, Resources.XPATH_CUR_LOGS);
-            prj.Folders.SIP = Text(folders, Resources.XPATH_CUR_SIP);
             prj.Folders.StartMenuFolder = Text(folders, Resources.XPATH_CUR_STARTMENU);
             if (!isDefault)
             {

@@ -130,7 +130,6 @@ namespace DVProjectAssistant.SupportRequest
             // 
             this.btnApply.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.btnApply.BackColor = SystemColors.Control;
-            this.btnApply.DialogResult = DialogResult.OK;
             this.btnApply.Location = new Point(401, 252);
             this.btnApply.Name = "btnApply";
             this.btnApply.Size = new Size(75, 23);
@@ -431,11 +430,12 @@ namespace DVProjectAssistant.SupportRequest
                 {
                     frmProgReqPack = new FrmProgressRequestPackage(mProjectFile, GetDialogModel());
                     frmProgReqPack.ShowDialog();
+                    DialogResult = System.Windows.Forms.DialogResult.OK;
                 }
                 else
                 {
-                    // Apply's DialogResult is OK, so resetting it to None keeps the dialog open
-                    // for the user to correct inputs.
+                    // Apply carries no DialogResult, so None keeps the dialog open for the user
+                    // to correct inputs.
                     DialogResult = System.Windows.Forms.DialogResult.None;
                 }
             }

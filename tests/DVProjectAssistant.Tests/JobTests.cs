@@ -39,6 +39,25 @@ namespace DVProjectAssistant.Tests
             }
         }
 
+        [Fact]
+        public void ThePackageWindowStaysOpenAndMarksTheContactDataWhenTheyAreMissing()
+        {
+            string dpa = ProcedureTests.Create("Asked");
+            bool keptOpen = false;
+            bool marked = false;
+            using (FrmRequestPackage form = new FrmRequestPackage(dpa))
+            {
+                ProcedureTests.Show(form, () => ProcedureTests.Click(form, "btnApply"), () =>
+                {
+                    keptOpen = form.Visible && form.DialogResult == DialogResult.None;
+                    marked = ProcedureTests.Marked((SettingsPanels.UcSettingsPanel)Find(form, "ucSetCI"));
+                });
+            }
+            Assert.True(keptOpen);
+            Assert.True(marked);
+            Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(dpa), "*.zip"));
+        }
+
         private static Control Find(Form form, string name)
         {
             return form.Controls.Find(name, true).Single();
@@ -101,10 +120,6 @@ namespace DVProjectAssistant.Tests
             assistant.Run(new[] { "-e", "-p", dpa });
             try
             {
-                // The project names no environment yet.
-                assistant.SIP.Controller = "Tricore";
-                assistant.SIP.Compiler = "Tasking";
-                assistant.SIP.Derivative = "TC277";
                 // ExecuteChecks answers whether a check failed.
                 Assert.False(assistant.ExecuteChecks());
                 Assert.Empty(assistant.Errors);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using DVProjectAssistant.AutomationInterface;
 using DVProjectAssistant.DataModel;
@@ -26,11 +27,55 @@ namespace DVProjectAssistant.Tests
         }
 
         /// <summary>
-        /// Apply in the settings window, as the user clicks it.
+        /// Shows the window as a dialog, as Program does, and runs the user's steps once it is
+        /// shown, each from a timer message, as a user's clicks come (Mono ends a modal loop only
+        /// after a dispatched message); the steps after the window has closed do not run, and a
+        /// window the steps left open is closed. Returns how it closed.
         /// </summary>
-        internal static void Apply(FrmPrjSettings form)
+        internal static DialogResult Show(ControllableForm form, params Action[] steps)
         {
-            WithAutoClose(() => { form.HandleApply(); return true; });
+            DialogResult result = DialogResult.None;
+            Exception failure = null;
+            int next = 0;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    try
+                    {
+                        steps[next++]();
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                        next = steps.Length;
+                    }
+                    if (next < steps.Length)
+                        timer.Start();
+                    else if (form.DialogResult == DialogResult.None)
+                        form.CloseDialog(DialogResult.Abort);
+                };
+                form.ShowDialogAsForm = false;
+                form.Shown += (s, e) => timer.Start();
+                WithAutoClose(() => { result = form.ShowDialog(); return true; });
+            }
+            if (failure != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+            return result;
+        }
+
+        internal static void Click(Control parent, string button)
+        {
+            ((Button)parent.Controls.Find(button, true).Single()).PerformClick();
+        }
+
+        /// <summary>
+        /// Whether a panel shows its caption in the error colour.
+        /// </summary>
+        internal static bool Marked(SettingsPanels.UcSettingsPanel panel)
+        {
+            return panel.Controls.Find("lblStepName", true).Single().ForeColor == panel.ErrorColor;
         }
 
         private static bool WithAutoClose(Func<bool> run)
@@ -140,6 +185,17 @@ namespace DVProjectAssistant.Tests
             Perform(Procedure.Update);
 
             Assert.Equal(before, File.ReadAllText(dpa));
+        }
+
+        [Fact]
+        public void CloseClosesALogWindowOpenedWithShow()
+        {
+            using (FrmLog log = new FrmLog())
+            {
+                log.Show();
+                Click(log, "btnClose");
+                Assert.False(log.Visible);
+            }
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -84,10 +85,76 @@ namespace DVProjectAssistant.Tests
                 ((CheckedListBox)input.Controls.Find("ckbLstEcuInst", true).Single()).SetItemChecked(0, true);
                 Panel<UcSetStartmenu>(form).CreateEntries = false;
 
-                ProcedureTests.Apply(form);
+                Assert.Equal(DialogResult.OK, ProcedureTests.Show(form, () => ProcedureTests.Click(form, "btnApply")));
             }
             Assert.True(File.Exists(Path.Combine(folder, "Gui.dpa")), string.Join("\n", Logger.Instance.GetMessages()));
             Assert.True(File.Exists(Path.Combine(folder, "Config", "ECUC", "Gui.ecuc.arxml")));
+        }
+
+        /// <summary>
+        /// The settings window in Update or Edit on a project made by Create, as Program sets it
+        /// up: loaded, the project file locked while the window is open.
+        /// </summary>
+        private static DialogResult ShowLoaded(FrmPrjSettings form, OperationMode mode, string dpa, params Action[] steps)
+        {
+            Project.ResetProject();
+            form.OpMode = mode;
+            Assert.True(form.LoadProjectFile(dpa, false));
+            Assert.Equal(mode, form.OpMode);
+            Assert.True(ProjectFileHandler.LockFile(dpa));
+            try
+            {
+                return ProcedureTests.Show(form, steps);
+            }
+            finally
+            {
+                ProjectFileHandler.UnLockFile();
+            }
+        }
+
+        [Fact]
+        public void EditShowsTheSavedEnvironmentKeepsTheWindowOnAFailedCheckAndSavesOnApply()
+        {
+            string dpa = ProcedureTests.Create("EditGui");
+            bool keptOpen = false;
+            bool marked = false;
+            using (FrmPrjSettings form = new FrmPrjSettings())
+            {
+                UcSetOutput output = Panel<UcSetOutput>(form);
+                DialogResult result = ShowLoaded(form, OperationMode.Edit, dpa, () =>
+                {
+                    UcSetSIP sip = Panel<UcSetSIP>(form);
+                    Assert.Equal(new[] { "Tricore", "Tasking", "TC277" }, new[] { sip.Controller, sip.Compiler, sip.Derivative });
+                    Assert.Contains("RH850", ((ComboBox)sip.Controls.Find("cmbPlatform", true).Single()).Items.Cast<string>());
+                    output.Logs = "";
+                    ProcedureTests.Click(form, "btnApply");
+                }, () =>
+                {
+                    keptOpen = form.Visible && form.DialogResult == DialogResult.None;
+                    marked = ProcedureTests.Marked(output);
+                    output.Logs = "./Logs";
+                    Panel<UcSetGeneral>(form).PrjAuthor = "Edited";
+                    ProcedureTests.Click(form, "btnApply");
+                });
+                Assert.True(keptOpen);
+                Assert.True(marked);
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(OperationMode.Edit, form.OpMode);
+            }
+            Assert.Contains("<Author>Edited</Author>", File.ReadAllText(dpa));
+        }
+
+        [Fact]
+        public void UpdateKeepsItsModeAndRunsTheUpdateOnApply()
+        {
+            string dpa = ProcedureTests.Create("UpdateGui");
+            using (FrmPrjSettings form = new FrmPrjSettings())
+            {
+                Assert.Equal(DialogResult.OK, ShowLoaded(form, OperationMode.Update, dpa, () => ProcedureTests.Click(form, "btnApply")));
+                Assert.Equal(OperationMode.Update, form.OpMode);
+            }
+            Assert.True(File.Exists(dpa));
+            Assert.Contains("<UPDATE", File.ReadAllText(Path.Combine(Path.GetDirectoryName(dpa), "Config", "ECUC", "UpdateGui.ecuc.arxml")));
         }
 
         [Fact]

@@ -54,6 +54,11 @@ namespace DVProjectAssistant.Tests
             prj.Additional.ProjectFolder = NewFolder();
             prj.General.Name = name;
             prj.Folders.SIP = Sip;
+            prj.Environment.Controller = "Tricore";
+            prj.Environment.Compiler = "Tasking";
+            prj.Environment.Derivative = "TC277";
+            // As the settings window's SIP panel reports the stand-in SIP.
+            prj.Environment.SIPType = SIPType.Normal;
             prj.Input.EcuTypeValue = EcuType.Single;
             prj.Input.ECUEXs = new[] { Input("Ecu1.arxml") };
             prj.Input.DisplayFiles = new[] { Input("Ecu1.arxml") };
