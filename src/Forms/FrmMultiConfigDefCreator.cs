@@ -91,6 +91,7 @@ namespace DVProjectAssistant.Forms
             // 
             this.ucSetIdentities.Location = new System.Drawing.Point(3, 3);
             this.ucSetIdentities.Name = "ucSetIdentities";
+            this.ucSetIdentities.Size = new System.Drawing.Size(534, 218);
             this.ucSetIdentities.StepLongId = "Identities";
             this.ucSetIdentities.StepShortId = 1;
             // 

@@ -127,6 +127,16 @@ namespace DVProjectAssistant.Forms
             string generators = Directory.GetParent(Helper.ResolvePath(prj.Folders.SIPFullPath)).FullName;
             IToolCall tool = ToolFactory.GetCaller(ApplicationType.Initial, generators);
             string logFile = Path.Combine(Helper.ResolvePath(prj.Folders.Logs), Properties.Resources.LOG_FILE_TOOL_INITAL);
+            // The project file names the definition file of a multiple ECU or configuration project
+            // in the system folder; the update copies it there too.
+            string definition = prj.Input.EcuTypeValue == EcuType.MultiEcu ? prj.Input.Mecu
+                : prj.Input.EcuTypeValue == EcuType.MulitConfig ? prj.Input.Imc : null;
+            if (!string.IsNullOrEmpty(definition))
+            {
+                string target = Path.Combine(Helper.GetSystemTargetPath(), Path.GetFileName(definition));
+                if (!Helper.ResolvePath(definition).ToLower().Equals(target.ToLower()))
+                    Helper.CopyFile(Helper.ResolvePath(definition), target);
+            }
             ReturnType result = tool.Call(Helper.GetECUType(prj), prj.Input.ECUEXs,
                 prj.General.Name, logFile, Helper.ResolvePath(prj.Input.Mecu), Helper.ResolvePath(prj.Folders.ECUC), Helper.ResolvePath(prj.Input.Imc));
             tool.LogSequence();

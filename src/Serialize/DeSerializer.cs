@@ -174,6 +174,16 @@ namespace DVProjectAssistant.Serialize
             XmlNode input = doc.SelectSingleNode(Resources.XPATH_ROOT + Resources.XPATH_INPUT);
             XmlNode display = doc.SelectSingleNode(Resources.XPATH_ROOT + "/Display");
 
+            // The ECU type comes first: in the settings window, switching it clears the input
+            // files and the definition file.
+            string mecu = Text(input, Resources.INPUT_MECU);
+            string imc = Text(input, Resources.INPUT_IMC);
+            prj.Input.EcuTypeValue = mecu.Length > 0 ? EcuType.MultiEcu : imc.Length > 0 ? EcuType.MulitConfig : EcuType.Single;
+            if (mecu.Length > 0)
+                prj.Input.Mecu = Resolve(prjFolder, mecu);
+            else if (imc.Length > 0)
+                prj.Input.Imc = Resolve(prjFolder, imc);
+
             List<string> ecuExs = new List<string>();
             foreach (string ecuEx in Texts(input, Resources.INPUT_ECUEX))
             {
@@ -186,22 +196,6 @@ namespace DVProjectAssistant.Serialize
             prj.Input.ECUEXs = ecuExs.ToArray();
             prj.Input.ECUEXsToCreate = Texts(input, Resources.INPUT_ECUINST).ToArray();
 
-            string mecu = Text(input, Resources.INPUT_MECU);
-            string imc = Text(input, Resources.INPUT_IMC);
-            if (mecu.Length > 0)
-            {
-                prj.Input.Mecu = Resolve(prjFolder, mecu);
-                prj.Input.EcuTypeValue = EcuType.MultiEcu;
-            }
-            else if (imc.Length > 0)
-            {
-                prj.Input.Imc = Resolve(prjFolder, imc);
-                prj.Input.EcuTypeValue = EcuType.MulitConfig;
-            }
-            else
-            {
-                prj.Input.EcuTypeValue = EcuType.Single;
-            }
             prj.Additional.OrderExtractsForGeneratingIdentities = input.SelectSingleNode(Resources.ORDER_EXTRACTS_FOR_MULTIPLE_IDENTITY_CREATION) != null;
 
             string pkgMode = Text(input, Resources.INPUT_PKG_MODE);

@@ -1,11 +1,16 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
+using DVProjectAssistant.DataModel;
 using DVProjectAssistant.Forms;
+using DVProjectAssistant.Forms.MultiConfig;
 using DVProjectAssistant.Forms.MultiConfig.Misc;
 using DVProjectAssistant.Forms.MultiConfig.Model;
 using DVProjectAssistant.Misc;
+using DVProjectAssistant.SettingsPanels;
 using Xunit;
 
 namespace DVProjectAssistant.Tests
@@ -49,6 +54,104 @@ namespace DVProjectAssistant.Tests
             Assert.Equal(new[] { "One", "Two" }, doc.SelectNodes("/IdentityConfig/Identities/Identity").Cast<XmlElement>().Select(e => e.GetAttribute("name")));
             Assert.Contains("following clusters: CAN1 ", text);
             Assert.Contains("following clusters: CAN2 LIN1 ", text);
+        }
+
+        private static bool Inside(Form form, string button)
+        {
+            Control control = form.Controls.Find(button, true).Single();
+            return form.ClientRectangle.Contains(form.RectangleToClient(control.RectangleToScreen(control.ClientRectangle)));
+        }
+
+        [Fact]
+        public void IdentitiesAddedInTheDefinitionWindowAreWrittenAndApplyCreatesTheProject()
+        {
+            string folder = StubSystem.NewFolder();
+            string system = Path.Combine(folder, "Gateway.arxml");
+            File.WriteAllText(system, "<AUTOSAR xmlns=\"http://autosar.org/schema/r4.0\"><CAN-CLUSTER><SHORT-NAME>CAN_Body</SHORT-NAME></CAN-CLUSTER>" +
+                "<CAN-CLUSTER><SHORT-NAME>CAN_Chassis</SHORT-NAME></CAN-CLUSTER></AUTOSAR>");
+            string[] identities = { "Variant1", "Variant2" };
+            bool inside = false;
+            List<Func<bool>> steps = new List<Func<bool>>();
+            foreach (string name in identities)
+            {
+                steps.Add(() =>
+                {
+                    FrmMultiConfigDefCreator creator = ProcedureTests.Open<FrmMultiConfigDefCreator>();
+                    if (creator == null)
+                        return false;
+                    inside = Inside(creator, "btnAddID") && Inside(creator, "btnRemID");
+                    ProcedureTests.Click(creator, "btnAddID");
+                    return true;
+                });
+                steps.Add(() =>
+                {
+                    FrmMultiConfigDefID id = ProcedureTests.Open<FrmMultiConfigDefID>();
+                    if (id == null)
+                        return false;
+                    id.ID = name;
+                    ProcedureTests.Click(id, "btnOK");
+                    return true;
+                });
+            }
+            Project.ResetProject();
+            using (FrmPrjSettings form = new FrmPrjSettings())
+            {
+                form.OpMode = OperationMode.Create;
+                form.LoadProjectXml(Properties.Resources.Defaults, true);
+                form.SettingsPanels.OfType<UcSetPrjFolder>().Single().Path = Path.Combine(folder, "Multi");
+                UcSetSIP sip = form.SettingsPanels.OfType<UcSetSIP>().Single();
+                sip.Path = StubSystem.Sip;
+                sip.Controller = "Tricore";
+                sip.Compiler = "Tasking";
+                sip.Derivative = "TC277";
+                form.SettingsPanels.OfType<UcSetStartmenu>().Single().CreateEntries = false;
+                UcSetInputFiles input = form.SettingsPanels.OfType<UcSetInputFiles>().Single();
+                ((RadioButton)input.Controls.Find("radMultiConfig", true).Single()).Checked = true;
+                input.AddFilesByHandleExtrAdd(new[] { system });
+
+                steps.Insert(0, () => { ProcedureTests.Click(input, "btnNewDef"); return true; });
+                steps.Add(() =>
+                {
+                    FrmMultiConfigDefCreator creator = ProcedureTests.Open<FrmMultiConfigDefCreator>();
+                    DataGridView grid = (DataGridView)creator.Controls.Find("grdIDs", true).Single();
+                    // The user ticks each identity's box in the row of its cluster.
+                    for (int i = 0; i < identities.Length; i++)
+                    {
+                        grid.CurrentCell = grid.Rows[i].Cells[identities[i]];
+                        grid.CurrentCell.Value = true;
+                    }
+                    ProcedureTests.Click(creator, "btnOK");
+                    return true;
+                });
+                steps.Add(() =>
+                {
+                    FrmProgressMultiConfigDefGeneration progress = ProcedureTests.Open<FrmProgressMultiConfigDefGeneration>();
+                    if (progress == null || !progress.Controls.Find("btnOK", true).Single().Enabled)
+                        return false;
+                    ProcedureTests.Click(progress, "btnOK");
+                    return true;
+                });
+                steps.Add(() =>
+                {
+                    if (ProcedureTests.Open<FrmMultiConfigDefCreator>() != null)
+                        return false;
+                    ProcedureTests.Click(form, "btnApply");
+                    return true;
+                });
+                Assert.Equal(DialogResult.OK, ProcedureTests.Show(form, steps.ToArray()));
+            }
+            Assert.True(inside);
+            string dpa = Path.Combine(folder, "Multi", "NewProject.dpa");
+            Project.ResetProject();
+            using (FrmPrjSettings form = new FrmPrjSettings())
+            {
+                form.OpMode = OperationMode.Update;
+                Assert.True(form.LoadProjectFile(dpa, false));
+                // The definition file the project names, as its update shows it, holds the identities.
+                string imc = File.ReadAllText(form.SettingsPanels.OfType<UcSetInputFiles>().Single().Imc);
+                Assert.Contains("<Identity name=\"Variant1\"", imc);
+                Assert.Contains("<Identity name=\"Variant2\"", imc);
+            }
         }
 
         [Fact]

@@ -26,43 +26,67 @@ namespace DVProjectAssistant.Tests
             return WithAutoClose(() => PerformFactory.GetPerformer(procedure).Perform());
         }
 
+        internal static DialogResult Show(ControllableForm form, params Action[] steps)
+        {
+            return Show(form, steps.Select(step => (Func<bool>)(() => { step(); return true; })).ToArray());
+        }
+
         /// <summary>
         /// Shows the window as a dialog, as Program does, and runs the user's steps once it is
         /// shown, each from a timer message, as a user's clicks come (Mono ends a modal loop only
-        /// after a dispatched message); the steps after the window has closed do not run, and a
-        /// window the steps left open is closed. Returns how it closed.
+        /// after a dispatched message). A step that opens a dialog leaves the next steps to run in
+        /// it (each tick has a timer of its own: Mono does not fire a timer whose Tick is still
+        /// running); a step that answers false is tried again. The window the steps leave open is
+        /// closed. Returns how it closed.
         /// </summary>
-        internal static DialogResult Show(ControllableForm form, params Action[] steps)
+        internal static DialogResult Show(ControllableForm form, params Func<bool>[] steps)
         {
             DialogResult result = DialogResult.None;
             Exception failure = null;
             int next = 0;
-            using (Timer timer = new Timer { Interval = 50 })
+            int running = 0;
+            Action schedule = null;
+            schedule = () =>
             {
+                Timer timer = new Timer { Interval = 50 };
                 timer.Tick += (s, e) =>
                 {
-                    timer.Stop();
+                    timer.Dispose();
+                    if (next >= steps.Length)
+                        return;
+                    schedule();
+                    int step = next++;
+                    running++;
                     try
                     {
-                        steps[next++]();
+                        if (!steps[step]())
+                            next = step;
                     }
                     catch (Exception ex)
                     {
                         failure = ex;
                         next = steps.Length;
                     }
-                    if (next < steps.Length)
-                        timer.Start();
-                    else if (form.DialogResult == DialogResult.None)
+                    running--;
+                    if (running == 0 && next >= steps.Length && form.DialogResult == DialogResult.None)
                         form.CloseDialog(DialogResult.Abort);
                 };
-                form.ShowDialogAsForm = false;
-                form.Shown += (s, e) => timer.Start();
-                WithAutoClose(() => { result = form.ShowDialog(); return true; });
-            }
+                timer.Start();
+            };
+            form.ShowDialogAsForm = false;
+            form.Shown += (s, e) => schedule();
+            WithAutoClose(() => { result = form.ShowDialog(); return true; });
             if (failure != null)
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
             return result;
+        }
+
+        /// <summary>
+        /// The shown window of a type, or null.
+        /// </summary>
+        internal static T Open<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible);
         }
 
         internal static void Click(Control parent, string button)

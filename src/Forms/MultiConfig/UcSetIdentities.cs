@@ -571,6 +571,7 @@ namespace DVProjectAssistant.Forms.MultiConfig
             this.btnRemID.Name = "btnRemID";
             this.btnRemID.Size = new System.Drawing.Size(30, 23);
             this.btnRemID.TabIndex = 36;
+            this.btnRemID.Text = "-";
             this.btnRemID.UseVisualStyleBackColor = true;
             this.btnRemID.Click += new System.EventHandler(this.btnID_Click);
             // 
@@ -583,6 +584,7 @@ namespace DVProjectAssistant.Forms.MultiConfig
             this.btnAddID.Name = "btnAddID";
             this.btnAddID.Size = new System.Drawing.Size(30, 23);
             this.btnAddID.TabIndex = 35;
+            this.btnAddID.Text = "+";
             this.btnAddID.UseVisualStyleBackColor = true;
             this.btnAddID.Click += new System.EventHandler(this.btnID_Click);
             // 
