@@ -20,8 +20,9 @@ namespace DVProjectAssistant.AutomationInterface
     public class ProjectAssistantImpl
     {
         /// <summary>
-        /// Creates a project from the defaults with the given presets. prjFile names the project
-        /// file to create (its folder and name), or is empty for a project "NewProject" in
+        /// Creates an empty project from the defaults with the given presets, as the -n switches
+        /// give them, and the first installed SIP, since the caller names none. prjFile names the
+        /// project file to create (its folder and name), or is empty for a project "NewProject" in
         /// prjFolder; it returns the project file written.
         /// </summary>
         public void CreateNewProject(string prjFolder, string dev, string cfg, string geny, string devWs, ref string prjFile)
@@ -34,15 +35,13 @@ namespace DVProjectAssistant.AutomationInterface
                 prjFolder = Path.GetDirectoryName(Path.GetFullPath(prjFile));
                 prj.General.Name = Path.GetFileNameWithoutExtension(prjFile);
             }
-            prj.Additional.ProjectFolder = prjFolder;
-            prj.Tools.DEV = dev;
-            prj.Tools.CFG = cfg;
-            prj.Tools.GENy = geny;
+            RegSIPSearcher sips = new RegSIPSearcher();
+            string sip = sips.SIPNames != null && sips.SIPNames.Length > 0 ? sips.GetSIPByName(sips.SIPNames[0]).Path : null;
+            SetArgsToProject.SetProject(new ArgumentsInterpreter(new Arguments(new[] { "-n", "-f", prjFolder, "-d", dev, "-c", cfg, "-g", geny, "-w", devWs, "-s", sip })));
             if (!string.IsNullOrEmpty(devWs))
-            {
-                prj.References.DvWs = devWs;
                 prj.Additional.CreateDaVinciWorkspace = true;
-            }
+            // No input files are given: an empty project, as the settings window makes one.
+            prj.Input.EmptyInput = true;
             Run(new FrmPerformCreate());
             prjFile = Helper.GetPrjFilePath(prj);
         }

@@ -42,7 +42,12 @@ namespace DVProjectAssistant.Forms
             else
                 SkipStep(legacy);
 
-            RunStep(ecuc, LogMessages.LOG_CRT_ECUC, () => CreateEcuc(prj));
+            // An empty project, as the input panel's user agreed to, has no input to make the ECU
+            // configuration from.
+            if (prj.Input.EmptyInput)
+                SkipStep(ecuc);
+            else
+                RunStep(ecuc, LogMessages.LOG_CRT_ECUC, () => CreateEcuc(prj));
 
             if (prj.Additional.CreateStartmenuEntries)
             {

@@ -229,9 +229,7 @@ namespace DVProjectAssistant.SettingsPanels
 
         /// <summary>
         /// Every folder asked for must be given and must not hold an invalid character; the
-        /// folder of the generated modules is asked for only when a generator tool is set, and
-        /// the service components folder only where it counts: the create modes make it, and the
-        /// project file keeps it only while no SIP type is known.
+        /// folder of the generated modules is asked for only when a generator tool is set.
         /// </summary>
         protected override bool DoCheck()
         {
@@ -239,8 +237,6 @@ namespace DVProjectAssistant.SettingsPanels
             ResetToolTips();
             bool error = false;
             bool generator = !string.IsNullOrEmpty(mToolPathCFG) || !string.IsNullOrEmpty(mToolPathGENy);
-            bool srvComps = OpMode == OperationMode.Create || OpMode == OperationMode.CreateOutOfExisting
-                || Project.Instance.Environment.SIPType == SIPType.NotSpecified;
 
             foreach (Control[] row in new Control[][] {
                 new Control[] { lblEcuc, txtEcuc }, new Control[] { lblModules, txtModules }, new Control[] { lblTemplates, txtTemplates },
@@ -249,8 +245,7 @@ namespace DVProjectAssistant.SettingsPanels
                 Control lbl = row[0];
                 string text = row[1].Text;
                 lbl.ForeColor = DefaultColor;
-                if (!row[1].Enabled || (row[1] == txtModules && !generator && string.IsNullOrEmpty(text))
-                    || (row[1] == txtASR && !srvComps && string.IsNullOrEmpty(text)))
+                if (!row[1].Enabled || (row[1] == txtModules && !generator && string.IsNullOrEmpty(text)))
                 {
                     continue;
                 }

@@ -109,6 +109,24 @@ namespace DVProjectAssistant.Tests
         }
 
         [Fact]
+        public void AutomationCreatesAnEmptyProjectWithTheInstalledSipThatPassesTheCheck()
+        {
+            Assert.True(Directory.Exists(StubSystem.Sip));
+            string folder = Path.Combine(StubSystem.NewFolder(), "NewPrj");
+            string prjFile = string.Empty;
+            AutomationProjectAssistant assistant = new AutomationProjectAssistant();
+
+            assistant.CreateNewProject(folder, string.Empty, string.Empty, string.Empty, "./Config/Developer/NewProject.dcf", ref prjFile);
+
+            Assert.Equal(Path.Combine(folder, "NewProject.dpa"), prjFile);
+            Assert.Contains("<SIP>" + StubSystem.Sip + "</SIP>", File.ReadAllText(prjFile));
+            Assert.True(File.Exists(Path.Combine(folder, "Config", "Developer", "NewProject.dcf")));
+            string errMsg;
+            assistant.CheckProjectFile(prjFile, out errMsg);
+            Assert.Equal(string.Empty, errMsg);
+        }
+
+        [Fact]
         public void AutomationErrorsListTheChecksThatFailed()
         {
             string dpa = ProcedureTests.Create("Checked");

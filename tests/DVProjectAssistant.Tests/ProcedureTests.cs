@@ -106,10 +106,11 @@ namespace DVProjectAssistant.Tests
         {
             ControllableFormManager.ControllableFormDelegate autoClose = form =>
             {
+                // Dialogs stay dialogs, whatever an automation object of another test asks.
+                form.ShowDialogAsForm = false;
                 FrmPerformBase perform = form as FrmPerformBase;
                 if (perform != null)
                 {
-                    perform.ShowDialogAsForm = false;
                     perform.AutoClose = true;
                     perform.AutoCloseDialogResult = DialogResult.OK;
                 }
