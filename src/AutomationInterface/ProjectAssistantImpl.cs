@@ -36,7 +36,8 @@ namespace DVProjectAssistant.AutomationInterface
                 prj.General.Name = Path.GetFileNameWithoutExtension(prjFile);
             }
             RegSIPSearcher sips = new RegSIPSearcher();
-            string sip = sips.SIPNames != null && sips.SIPNames.Length > 0 ? sips.GetSIPByName(sips.SIPNames[0]).Path : null;
+            string[] names = sips.SIPNames;
+            string sip = names.Length > 0 ? sips.GetSIPByName(names[0]).Path : null;
             SetArgsToProject.SetProject(new ArgumentsInterpreter(new Arguments(new[] { "-n", "-f", prjFolder, "-d", dev, "-c", cfg, "-g", geny, "-w", devWs, "-s", sip })));
             if (!string.IsNullOrEmpty(devWs))
                 prj.Additional.CreateDaVinciWorkspace = true;

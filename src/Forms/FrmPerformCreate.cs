@@ -138,9 +138,10 @@ namespace DVProjectAssistant.Forms
                 : prj.Input.EcuTypeValue == EcuType.MulitConfig ? prj.Input.Imc : null;
             if (!string.IsNullOrEmpty(definition))
             {
+                string source = Helper.ResolvePath(definition);
                 string target = Path.Combine(Helper.GetSystemTargetPath(), Path.GetFileName(definition));
-                if (!Helper.ResolvePath(definition).ToLower().Equals(target.ToLower()))
-                    Helper.CopyFile(Helper.ResolvePath(definition), target);
+                if (!source.ToLower().Equals(target.ToLower()))
+                    Helper.CopyFile(source, target);
             }
             ReturnType result = tool.Call(Helper.GetECUType(prj), prj.Input.ECUEXs,
                 prj.General.Name, logFile, Helper.ResolvePath(prj.Input.Mecu), Helper.ResolvePath(prj.Folders.ECUC), Helper.ResolvePath(prj.Input.Imc));
