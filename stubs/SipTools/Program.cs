@@ -1,5 +1,5 @@
 // Stand-in for the command-line tools of a Software Integration Package (SIP), for the shared tools
-// (ECU extract generator, SIP merger) and for the machine setup an installation would leave. One
+// (ECU extract generator and converter, ECUC splitter, SIP merger) and for the machine setup an installation would leave. One
 // program answers by the name it is started under: the setup copies it under each tool's file
 // name. Each tool reads the arguments the assistant builds, writes the files the assistant then
 // reads, derived from its inputs, prints tagged lines ([warning], [error], [fatal error]) and
@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
+using System.Xml.Linq;
 using Microsoft.Win32;
 
 namespace Stubs.SipTools
@@ -18,6 +19,7 @@ namespace Stubs.SipTools
     internal static class Program
     {
         private static readonly string[] ValueOptions = { "-p", "-o", "-l", "-mecu", "-imc", "-w", "-c", "-i", "-a", "-m" };
+        private const string ASR3_NAMESPACE = "http://autosar.org/3.2.1";
 
         private static int Main(string[] args)
         {
@@ -36,6 +38,12 @@ namespace Stubs.SipTools
 
             if (name == "SipTools")
                 return Setup.Run(args);
+            // The converter's second argument is the file it writes.
+            if (name == "DVEcuExCvt" && files.Count == 2)
+            {
+                options["-o"] = files[1];
+                files.RemoveAt(1);
+            }
 
             try
             {
@@ -69,6 +77,8 @@ namespace Stubs.SipTools
                     case "MecuOverlayUpdater": return Stamp(name, files);
                     case "PackageMerger": return MergeSips();
                     case "DVEcuExGen": return EcuExGen(options, files);
+                    case "DVEcuExCvt": return EcuExCvt(options, files);
+                    case "EcucSplit": return EcucSplit(files);
                     default: return Record(args);
                 }
             }
@@ -220,6 +230,68 @@ namespace Stubs.SipTools
         }
 
         /// <summary>
+        /// The ECU extract converter: writes the extract's elements under the AUTOSAR 3 schema
+        /// namespace to the output (-o). No other part of the schema is converted.
+        /// </summary>
+        private static int EcuExCvt(Dictionary<string, string> options, List<string> files)
+        {
+            string output = Value(options, "-o");
+            if (output == null || files.Count != 1)
+                return Fail("usage: input output");
+            XDocument extract = XDocument.Load(files[0]);
+            extract.Descendants().Attributes().Where(a => a.IsNamespaceDeclaration).Remove();
+            foreach (XElement element in extract.Descendants())
+                element.Name = XName.Get(element.Name.LocalName, ASR3_NAMESPACE);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(output)));
+            extract.Save(output);
+            Console.WriteLine("[info] created " + output);
+            return 0;
+        }
+
+        /// <summary>
+        /// The ECUC splitter: writes each ECUC-MODULE-CONFIGURATION-VALUES of the ECUC file as
+        /// name_MODULE_ecuc.arxml and the rest as name_ecuc.arxml beside it, name being the file's
+        /// name up to its first dot. A configurator project (.vdsxml) stands for the ECUC file it
+        /// names, or else the one of its own name.
+        /// </summary>
+        private static int EcucSplit(List<string> files)
+        {
+            if (files.Count != 1)
+                return Fail("usage: ecuc-file");
+            string ecucFile = Path.GetFullPath(files[0]);
+            if (ecucFile.EndsWith(".vdsxml", StringComparison.OrdinalIgnoreCase))
+            {
+                XmlDocument project = new XmlDocument();
+                project.Load(ecucFile);
+                string named = project.DocumentElement.GetAttribute("ecuc");
+                ecucFile = Path.Combine(Path.GetDirectoryName(ecucFile), named != "" ? named : Path.ChangeExtension(Path.GetFileName(ecucFile), ".arxml"));
+            }
+            string prefix = Path.Combine(Path.GetDirectoryName(ecucFile), Path.GetFileName(ecucFile).Split('.')[0]);
+            XmlDocument ecuc = new XmlDocument();
+            ecuc.Load(ecucFile);
+            foreach (XmlNode module in ecuc.SelectNodes("//*[local-name()='ECUC-MODULE-CONFIGURATION-VALUES']").Cast<XmlNode>().ToList())
+            {
+                // The module with its enclosing elements and their short names.
+                XmlDocument part = new XmlDocument();
+                XmlNode target = part;
+                foreach (XmlNode ancestor in module.SelectNodes("ancestor::*"))
+                {
+                    target = target.AppendChild(part.ImportNode(ancestor, false));
+                    XmlNode shortName = ancestor.SelectSingleNode("*[local-name()='SHORT-NAME']");
+                    if (shortName != null)
+                        target.AppendChild(part.ImportNode(shortName, true));
+                }
+                target.AppendChild(part.ImportNode(module, true));
+                string file = prefix + "_" + module.SelectSingleNode("*[local-name()='SHORT-NAME']").InnerText + "_ecuc.arxml";
+                part.Save(file);
+                module.ParentNode.RemoveChild(module);
+                Console.WriteLine("[info] created " + file);
+            }
+            ecuc.Save(prefix + "_ecuc.arxml");
+            return 0;
+        }
+
+        /// <summary>
         /// The SIP merger: merges the registered SIPs into a new folder beside the first one, a
         /// later SIP's files replacing an earlier one's, and registers it as MergedSIP1, 2, ...
         /// </summary>
@@ -266,7 +338,7 @@ namespace Stubs.SipTools
 
         private static void WriteSystemDescription(string file, List<string> ecus, string asrVersion)
         {
-            string ns = asrVersion != null && asrVersion.StartsWith("3") ? "http://autosar.org/3.2.1" : "http://autosar.org/schema/r4.0";
+            string ns = asrVersion != null && asrVersion.StartsWith("3") ? ASR3_NAMESPACE : "http://autosar.org/schema/r4.0";
             XmlDocument doc = new XmlDocument();
             XmlElement root = doc.CreateElement("AUTOSAR", ns);
             doc.AppendChild(root);

@@ -1,6 +1,6 @@
 // Part of the SIP tools stand-in: lays out on this machine what an installation would leave
 // for the assistant: a SIP folder with its tools, a Developer tool installation, the shared tools
-// (ECU extract generator, SIP merger, installation manager), their registry entries in Mono's
+// (ECU extract generator and converter, ECUC splitter, SIP merger, installation manager), their registry entries in Mono's
 // registry, the .dpa file association that RegisterDPA.exe would write, and two sample input files.
 using System;
 using System.IO;
@@ -55,10 +55,13 @@ namespace Stubs.SipTools
             }
 
             // The shared tools below the common program files folder, which the assistant takes
-            // from the CommonProgramFiles variable off Windows: the ECU extract generator, the SIP
-            // merger and the Developer installation manager, which records how it is called.
+            // from the CommonProgramFiles variable off Windows: the ECU extract generator with the
+            // converter beside it, the ECUC splitter, the SIP merger and the Developer installation
+            // manager, which records how it is called.
             string common = Path.Combine(root, "CommonFiles", "Vector", "DaVinci");
             Copy(self, Path.Combine(common, "ProjectAssistant", "DVEcuExGen", "DVEcuExGen.exe"));
+            Copy(self, Path.Combine(common, "ProjectAssistant", "DVEcuExGen", "DVEcuExCvt.exe"));
+            Copy(self, Path.Combine(common, "ProjectAssistant", "EcucSplit.exe"));
             Copy(self, Path.Combine(common, "PackageMerger", "PackageMerger.exe"));
             Copy(self, Path.Combine(common, "ProjectAssistant", "DVInstallationManager.exe"));
 

@@ -224,23 +224,62 @@ namespace DVProjectAssistant.Tests
         }
 
         [Fact]
-        public void CreateFromAnExistingConfigurationCopiesItsFilesAndWritesTheProjectFile()
+        public void UpdateWithAnAutosar3SipConvertsTheExtractBeforeTheEcucUpdate()
+        {
+            string dpa = Create("Asr3");
+            string sip = Path.Combine(StubSystem.NewFolder(), "SIP");
+            string original = Path.Combine(StubSystem.Root, "SIP");
+            foreach (string file in Directory.GetFiles(original, "*", SearchOption.AllDirectories))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(sip + file.Substring(original.Length)));
+                File.Copy(file, sip + file.Substring(original.Length));
+            }
+            File.WriteAllText(Path.Combine(sip, "Generators", "Components", "version.info"), "Sip=3.1.0\nSlp=MSR3\n");
+            Project.ResetProject();
+            Assert.True(DeSerializer.Load(dpa, true));
+            Project.Instance.Folders.SIP = Path.Combine(sip, "Generators", "Components");
+            Logger.Instance.ResetMessages();
+
+            Perform(Procedure.Update);
+
+            string[] log = Logger.Instance.GetMessages();
+            Assert.Equal(LogMessages.LOG_OK, log.SkipWhile(line => line != LogMessages.LOG_CVT_INPUT_FILES).ElementAt(1));
+            // The converted extract replaces the project's copy, which the ECUC update then reads.
+            string extract = Path.Combine(Path.GetDirectoryName(dpa), "Config", "System", "Ecu1.arxml");
+            Assert.False(Helper.IsASR4(extract));
+            Assert.Equal(new[] { "Ecu1" }, Helper.ExtractECUInstances(extract, false));
+            Assert.Contains(extract, File.ReadAllText(Path.Combine(Path.GetDirectoryName(dpa), "Config", "ECUC", "Asr3.ecuc.arxml")));
+        }
+
+        [Fact]
+        public void CreateFromAnExistingConfigurationCopiesAndSplitsItAndWritesTheProjectFile()
         {
             string old = StubSystem.NewFolder();
-            string ecuc = Path.Combine(old, "Old.ecuc.arxml");
-            File.WriteAllText(ecuc, "<AUTOSAR><SHORT-NAME>Old</SHORT-NAME></AUTOSAR>");
+            string ecuc = Path.Combine(old, "Converted.ecuc.arxml");
+            File.WriteAllText(ecuc, "<AUTOSAR><SHORT-NAME>Old</SHORT-NAME><ELEMENTS>" +
+                "<ECUC-MODULE-CONFIGURATION-VALUES><SHORT-NAME>EcuC</SHORT-NAME></ECUC-MODULE-CONFIGURATION-VALUES>" +
+                "<ECUC-MODULE-CONFIGURATION-VALUES><SHORT-NAME>Com</SHORT-NAME></ECUC-MODULE-CONFIGURATION-VALUES></ELEMENTS></AUTOSAR>");
             IDataModel prj = StubSystem.NewProject("Converted");
             prj.References.DvWs = string.Empty;
             prj.Input.ExistingEcucFiles = new[] { ecuc };
             prj.Input.ExistingSystemFiles = new[] { StubSystem.Input("Ecu1.arxml") };
+            prj.Additional.IsSplittedConfig = true;
             Logger.Instance.ResetMessages();
 
             Assert.True(Perform(Procedure.CreateOutOfExisting), string.Join("\n", Logger.Instance.GetMessages()));
 
             string folder = prj.Additional.ProjectFolder;
-            Assert.True(File.Exists(Path.Combine(folder, "Converted.dpa")));
             Assert.True(File.Exists(Path.Combine(folder, "Config", "System", "Ecu1.arxml")));
-            Assert.NotEmpty(Directory.GetFiles(Path.Combine(folder, "Config", "ECUC")));
+            string ecucFolder = Path.Combine(folder, "Config", "ECUC");
+            Assert.Equal(new[] { "Converted_Com_ecuc.arxml", "Converted_EcuC_ecuc.arxml", "Converted_ecuc.arxml" },
+                Directory.GetFiles(ecucFolder).Select(Path.GetFileName).OrderBy(name => name, StringComparer.Ordinal));
+            string module = File.ReadAllText(Path.Combine(ecucFolder, "Converted_Com_ecuc.arxml"));
+            Assert.Contains("<SHORT-NAME>Com</SHORT-NAME>", module);
+            Assert.DoesNotContain("EcuC", module);
+            Project.ResetProject();
+            Assert.True(DeSerializer.Load(Path.Combine(folder, "Converted.dpa"), true));
+            Assert.EndsWith("Converted_ecuc.arxml", Project.Instance.Additional.SplitterMaster);
+            Assert.Equal(new[] { "Com", "EcuC" }, Project.Instance.Additional.SplittedFileMap.Values.Select(modules => modules.Single()).OrderBy(name => name, StringComparer.Ordinal));
         }
     }
 }
