@@ -48,6 +48,8 @@ namespace DVProjectAssistant.Forms
 
         internal void SetInputFileHandler(InputFileHandler inputFileHandler)
         {
+            // The window starts without identities: the files of a window opened before go.
+            MultiConfig.Model.Model.Instance.Reset();
             ucSetIdentities.SetInputFileHandler(inputFileHandler);
         }
 

@@ -63,11 +63,11 @@ namespace DVProjectAssistant.Tests
         }
 
         [Fact]
-        public void IdentitiesAddedInTheDefinitionWindowAreWrittenAndApplyCreatesTheProject()
+        public void IdentitiesAddedInTheDefinitionWindowOpenedAgainAreWrittenWithAnAutosar3SipAndApplyCreatesTheProject()
         {
             string folder = StubSystem.NewFolder();
             string system = Path.Combine(folder, "Gateway.arxml");
-            File.WriteAllText(system, "<AUTOSAR xmlns=\"http://autosar.org/schema/r4.0\"><CAN-CLUSTER><SHORT-NAME>CAN_Body</SHORT-NAME></CAN-CLUSTER>" +
+            File.WriteAllText(system, "<AUTOSAR xmlns=\"http://autosar.org/schema/r4.0\"><ECU-INSTANCE><SHORT-NAME>Gateway</SHORT-NAME></ECU-INSTANCE><CAN-CLUSTER><SHORT-NAME>CAN_Body</SHORT-NAME></CAN-CLUSTER>" +
                 "<CAN-CLUSTER><SHORT-NAME>CAN_Chassis</SHORT-NAME></CAN-CLUSTER></AUTOSAR>");
             string[] identities = { "Variant1", "Variant2" };
             bool inside = false;
@@ -100,7 +100,7 @@ namespace DVProjectAssistant.Tests
                 form.LoadProjectXml(Properties.Resources.Defaults, true);
                 form.SettingsPanels.OfType<UcSetPrjFolder>().Single().Path = Path.Combine(folder, "Multi");
                 UcSetSIP sip = form.SettingsPanels.OfType<UcSetSIP>().Single();
-                sip.Path = StubSystem.Sip;
+                sip.Path = StubSystem.Asr3Sip();
                 sip.Controller = "Tricore";
                 sip.Compiler = "Tasking";
                 sip.Derivative = "TC277";
@@ -109,7 +109,20 @@ namespace DVProjectAssistant.Tests
                 ((RadioButton)input.Controls.Find("radMultiConfig", true).Single()).Checked = true;
                 input.AddFilesByHandleExtrAdd(new[] { system });
 
-                steps.Insert(0, () => { ProcedureTests.Click(input, "btnNewDef"); return true; });
+                // The window is opened, cancelled and opened again.
+                steps.InsertRange(0, new Func<bool>[]
+                {
+                    () => { ProcedureTests.Click(input, "btnNewDef"); return true; },
+                    () =>
+                    {
+                        FrmMultiConfigDefCreator creator = ProcedureTests.Open<FrmMultiConfigDefCreator>();
+                        if (creator == null)
+                            return false;
+                        ProcedureTests.Click(creator, "btnCancel");
+                        return true;
+                    },
+                    () => { ProcedureTests.Click(input, "btnNewDef"); return true; },
+                });
                 steps.Add(() =>
                 {
                     FrmMultiConfigDefCreator creator = ProcedureTests.Open<FrmMultiConfigDefCreator>();
@@ -141,6 +154,8 @@ namespace DVProjectAssistant.Tests
                 Assert.Equal(DialogResult.OK, ProcedureTests.Show(form, steps.ToArray()));
             }
             Assert.True(inside);
+            // The generation converted the extract for the AUTOSAR 3 SIP.
+            Assert.False(Helper.IsASR4(Project.Instance.Input.ConvertedFilesMap[system]));
             string dpa = Path.Combine(folder, "Multi", "NewProject.dpa");
             Project.ResetProject();
             using (FrmPrjSettings form = new FrmPrjSettings())

@@ -227,17 +227,9 @@ namespace DVProjectAssistant.Tests
         public void UpdateWithAnAutosar3SipConvertsTheExtractBeforeTheEcucUpdate()
         {
             string dpa = Create("Asr3");
-            string sip = Path.Combine(StubSystem.NewFolder(), "SIP");
-            string original = Path.Combine(StubSystem.Root, "SIP");
-            foreach (string file in Directory.GetFiles(original, "*", SearchOption.AllDirectories))
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(sip + file.Substring(original.Length)));
-                File.Copy(file, sip + file.Substring(original.Length));
-            }
-            File.WriteAllText(Path.Combine(sip, "Generators", "Components", "version.info"), "Sip=3.1.0\nSlp=MSR3\n");
             Project.ResetProject();
             Assert.True(DeSerializer.Load(dpa, true));
-            Project.Instance.Folders.SIP = Path.Combine(sip, "Generators", "Components");
+            Project.Instance.Folders.SIP = StubSystem.Asr3Sip();
             Logger.Instance.ResetMessages();
 
             Perform(Procedure.Update);

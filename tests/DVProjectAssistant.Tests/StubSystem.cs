@@ -38,6 +38,22 @@ namespace DVProjectAssistant.Tests
             return Path.Combine(Root, "Input", name);
         }
 
+        /// <summary>
+        /// A copy of the stand-in SIP whose version names an AUTOSAR 3 release.
+        /// </summary>
+        public static string Asr3Sip()
+        {
+            string original = Path.Combine(Root, "SIP");
+            string sip = Path.Combine(NewFolder(), "SIP");
+            foreach (string file in Directory.GetFiles(original, "*", SearchOption.AllDirectories))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(sip + file.Substring(original.Length)));
+                File.Copy(file, sip + file.Substring(original.Length));
+            }
+            File.WriteAllText(Path.Combine(sip, "Generators", "Components", "version.info"), "Sip=3.1.0\nSlp=MSR3\n");
+            return Path.Combine(sip, "Generators", "Components");
+        }
+
         public static string NewFolder()
         {
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dvpa_test_" + Guid.NewGuid().ToString("N"))).FullName;
