@@ -1,10 +1,10 @@
 // Stand-in for the command-line tools of a Software Integration Package (SIP), for the shared tools
-// (ECU extract generator and converter, ECUC splitter, SIP merger) and for the machine setup an installation would leave. One
-// program answers by the name it is started under: the setup copies it under each tool's file
-// name. Each tool reads the arguments the assistant builds, writes the files the assistant then
-// reads, derived from its inputs, prints tagged lines ([warning], [error], [fatal error]) and
-// returns 0 on success. An input file that contains the text "[stub:error]" or "[stub:fatal]"
-// makes a tool report an error or a fatal error, so failing runs can be tried.
+// (ECU extract generator and converter, ECUC splitter, SIP merger) and for the machine setup an
+// installation would leave. One program answers by the name it is started under: the setup copies
+// it under each tool's file name. Each tool reads the arguments the assistant builds, writes the
+// files the assistant then reads, derived from its inputs, prints tagged lines ([warning], [error],
+// [fatal error]) and returns 0 on success. An input file that contains the text "[stub:error]" or
+// "[stub:fatal]" makes a tool report an error or a fatal error, so failing runs can be tried.
 using System;
 using System.Collections.Generic;
 using System.IO;
