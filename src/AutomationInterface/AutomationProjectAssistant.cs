@@ -72,6 +72,7 @@ namespace DVProjectAssistant.AutomationInterface
             if (form is FrmPrjSettings)
             {
                 _projectSettingsForm = form as FrmPrjSettings;
+                menuGroupPanelMapping.Clear();
                 _projectSettingsForm.Shown += ProjectSettingsForm_Shown;
                 _projectSettingsForm.FormClosed += ProjectSettingsForm_FormClosed;
             }
@@ -211,7 +212,7 @@ namespace DVProjectAssistant.AutomationInterface
             // letters, digits, underscores and hyphens form the tokens, and other characters
             // outside quotes only separate them and are dropped. For example, -p name.x gives
             // "-p", "name" and "x".
-            var matches = Regex.Matches(args, "\"(?<match>.*)\"|(?<match>[\\w_\\-]+)");
+            var matches = Regex.Matches(args, "\"(?<match>.*?)\"|(?<match>[\\w_\\-]+)");
             var strings = new List<string>();
             foreach (Match match in matches)
             {
