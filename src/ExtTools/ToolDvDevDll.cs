@@ -119,8 +119,9 @@ namespace DVProjectAssistant.ExtTools
                     }
                     catch (Exception ex)
                     {
-                        // An exception here is only logged, so the method still ends in Success.
+                        // An exception here is logged and returned as FatalError.
                         Logger.Instance.LogMessage("Method 'NewWorkspaceMode' could not be called: " + ex.Message);                      
+                        return ReturnType.FatalError;
                     }
                 }
                 else
@@ -168,9 +169,10 @@ namespace DVProjectAssistant.ExtTools
                     }
                     catch (Exception ex)
                     {
-                        // As in CallNew, an exception during the call is logged and Success is
-                        // still returned.
+                        // As in CallNew, an exception during the call is logged and FatalError is
+                        // returned.
                         Logger.Instance.LogMessage("Method 'UpdateECUProject' could not be called: " + ex.Message);
+                        return ReturnType.FatalError;
                     }
                 }
                 else
@@ -221,7 +223,7 @@ namespace DVProjectAssistant.ExtTools
                     catch (Exception ex)
                     {
                         Logger.Instance.LogMessage("Error calling 'SaveWorkspaceAs': " + ex.Message);
-                        // Unlike the other calls, an exception while saving is returned as
+                        // As in the other calls, an exception while saving is returned as
                         // FatalError.
                         return ReturnType.FatalError;
                     }
@@ -278,8 +280,8 @@ namespace DVProjectAssistant.ExtTools
         {
             HelperExtTools.DeleteOldDEVWs(workspaceToOpen, workspaceToSave);
 
-            // Unlike SaveAsDCF, the project file is passed without resolving its path.
-            int result = devApp.SaveWorkspaceAs(dpaFile, Helper.ResolvePath(workspaceToSave), Helper.ResolvePath(workspaceToOpen), "DEV");
+            // As in SaveAsDCF, the project file is passed with its path resolved.
+            int result = devApp.SaveWorkspaceAs(Helper.ResolvePath(dpaFile), Helper.ResolvePath(workspaceToSave), Helper.ResolvePath(workspaceToOpen), "DEV");
 
             if (result != 0)
             {
