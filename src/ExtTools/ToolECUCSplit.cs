@@ -119,6 +119,8 @@ namespace DVProjectAssistant.ExtTools
          {
             System.Threading.Thread.Sleep(20);
          }
+         // wait until the redirected output and error streams are read to the end
+         procEcuCSplitter.WaitForExit();
          mFileExistAfter.AddRange(Directory.GetFiles(inputDir));
          // extract all generated files
          ExtractGeneratedFiles();
@@ -234,6 +236,7 @@ namespace DVProjectAssistant.ExtTools
       
       void procEcuCSplitter_ErrorDataReceived(object sender, DataReceivedEventArgs e)
       {
+         lock (mOutMsgs)
          if(!string.IsNullOrEmpty(e.Data))
          {
             // Every non-empty stderr line counts as an error and is also kept in the output log.
@@ -245,6 +248,7 @@ namespace DVProjectAssistant.ExtTools
 
       void procEcuCSplitter_OutputDataReceived(object sender, DataReceivedEventArgs e)
       {
+         lock (mOutMsgs)
          if(!string.IsNullOrEmpty(e.Data))
          {
             // The prefix check ignores case and leading whitespace. For example, "  [WARNING] x"
