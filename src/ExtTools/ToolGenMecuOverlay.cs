@@ -138,6 +138,7 @@ namespace DVProjectAssistant.ExtTools
 		/// </summary>
 		private void procGenMecuOverlay_ErrorDataReceived(object sender, DataReceivedEventArgs e)
 		{
+			lock (this.mOutMsgs)
 			if (!string.IsNullOrEmpty(e.Data))
 			{
 				// Trimming and lowering make the prefix match case-insensitive and allow leading
@@ -166,6 +167,7 @@ namespace DVProjectAssistant.ExtTools
 
 		private void procGenMecuOverlay_OutputDataReceived(object sender, DataReceivedEventArgs e)
 		{
+			lock (this.mOutMsgs)
 			if (!string.IsNullOrEmpty(e.Data))
 			{
 				string msg = e.Data.Trim().ToLower();
@@ -221,6 +223,12 @@ namespace DVProjectAssistant.ExtTools
 			ReturnType retCode = ReturnType.Success;
 
 			this.mArgs = inputFile;
+			this.mProcessExited = false;
+			this.mOutMsgs.Clear();
+			this.mErrMsgs.Clear();
+			this.mFatalErrorsOccured = false;
+			this.mWarningsOccured = false;
+			this.mErrorsOccured = false;
 			this.procGenMecuOverlay = new Process();
 			this.procGenMecuOverlay.Exited += new EventHandler(procGenMecuOverlay_Exited);
 			this.procGenMecuOverlay.OutputDataReceived += new DataReceivedEventHandler(procGenMecuOverlay_OutputDataReceived);
@@ -252,6 +260,8 @@ namespace DVProjectAssistant.ExtTools
 				// the process, which also raises Exited.
 				System.Threading.Thread.Sleep(20);
 			}
+			// waits until the redirected streams have delivered all lines
+			this.procGenMecuOverlay.WaitForExit();
 
 			// Error takes precedence over FatalError, and FatalError over Warning. Success means
 			// no flag was set.
