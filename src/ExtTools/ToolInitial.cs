@@ -262,8 +262,11 @@ namespace DVProjectAssistant.ExtTools
                 // always raises a flag: lines tagged "[error]" count as errors, all other stderr
                 // lines, untagged ones included, count as fatal errors.
                 string line = e.Data.Trim().ToLower();
-                mOutMsgs.Add( e.Data );
-                mErrMsgs.Add( e.Data );
+                lock ( mOutMsgs )
+                {
+                    mOutMsgs.Add( e.Data );
+                    mErrMsgs.Add( e.Data );
+                }
                 if ( line.StartsWith( "[fatal error]" ) )
                 {
                     mFatalErrorsOccured = true;
@@ -289,26 +292,29 @@ namespace DVProjectAssistant.ExtTools
                 string line = e.Data.Trim().ToLower();
                 // Tags are matched after Trim and ToLower, so "[Warning]" and leading blanks still
                 // match. Untagged stdout lines are logged only and change no flag.
-                if ( line.StartsWith( "[warning]" ) )
+                lock ( mOutMsgs )
                 {
-                    mWarningsOccured = true;
-                    mOutMsgs.Add( e.Data );
-                }
-                else if ( line.StartsWith( "[fatal error]" ) )
-                {
-                    mFatalErrorsOccured = true;
-                    mOutMsgs.Add( e.Data );
-                    mErrMsgs.Add( e.Data );
-                }
-                else if ( line.StartsWith( "[error]" ) )
-                {
-                    mErrorsOccured = true;
-                    mOutMsgs.Add( e.Data );
-                    mErrMsgs.Add( e.Data );
-                }
-                else 
-                {
-                    mOutMsgs.Add( e.Data );
+                    if ( line.StartsWith( "[warning]" ) )
+                    {
+                        mWarningsOccured = true;
+                        mOutMsgs.Add( e.Data );
+                    }
+                    else if ( line.StartsWith( "[fatal error]" ) )
+                    {
+                        mFatalErrorsOccured = true;
+                        mOutMsgs.Add( e.Data );
+                        mErrMsgs.Add( e.Data );
+                    }
+                    else if ( line.StartsWith( "[error]" ) )
+                    {
+                        mErrorsOccured = true;
+                        mOutMsgs.Add( e.Data );
+                        mErrMsgs.Add( e.Data );
+                    }
+                    else 
+                    {
+                        mOutMsgs.Add( e.Data );
+                    }
                 }
             }
         }
@@ -461,19 +467,24 @@ namespace DVProjectAssistant.ExtTools
 
                     // Building the arguments and starting the process both happen inside the try,
                     // so a start failure is logged and returned as Error instead of being thrown.
+                    mProcessExited = false;
+                    mWarningsOccured = false;
+                    mFatalErrorsOccured = false;
+                    mErrorsOccured = false;
+                    mErrMsgs.Clear();
+                    mOutMsgs.Clear();
                     StartProcess( mToolPath, mArgs );
 
                     // Busy-waits in 20 ms steps until the Exited event fires, with no timeout: a
                     // tool that never ends blocks this thread for good. Output events may still
-                    // arrive after Exited, so trailing lines can miss the result below.
+                    // arrive after Exited, so WaitForExit then drains the redirected streams.
                     while ( !mProcessExited )
                     {
                         Thread.Sleep( 20 );
                     }
+                    mPInit.WaitForExit();
 
-                    // Precedence is fatal error, then error, then warning. The flags are never
-                    // reset, so a second Call on the same instance carries over earlier results
-                    // and message lists.
+                    // Precedence is fatal error, then error, then warning.
                     if ( mFatalErrorsOccured )
                     {
                         rt = ReturnType.FatalError;
