@@ -154,6 +154,8 @@ namespace DVProjectAssistant.ExtTools
                     {
                         Thread.Sleep(20);
                     }
+                    // make sure the redirected output and error streams are fully read
+                    mPSysToEx.WaitForExit();
                     // One failed run stops the remaining merges. A warning is remembered, but
                     // merging carries on.
                     if (mErrorsOccured)
@@ -214,6 +216,7 @@ namespace DVProjectAssistant.ExtTools
         void p_ErrorDataReceived(object sender, DataReceivedEventArgs e)
         {
             // Every non-empty line on the error stream counts as an error, whatever its text.
+            lock (mOutMsgs)
             if (!String.IsNullOrEmpty(e.Data))
             {
                 // The hint is logged just before the line that triggered it.
@@ -231,6 +234,7 @@ namespace DVProjectAssistant.ExtTools
 
         void p_OutputDataReceived(object sender, DataReceivedEventArgs e)
         {
+            lock (mOutMsgs)
             if (!String.IsNullOrEmpty(e.Data))
             {
                 String dataTemp = e.Data.Trim().ToLower();
