@@ -97,6 +97,7 @@ namespace DVProjectAssistant.ExtTools
             {
                 try
                 {
+                    mProcessExited = false;
                     StartProcess(mToolPath);
 
                     // Polls every 20 ms until p_Exited sets the flag; this blocks the calling
