@@ -26,9 +26,8 @@ namespace DVProjectAssistant.ExtTools
 
         public ToolSysDescToECUEx()
         {
-            // The warning, error and fatal flags and both message lists are set only here and
-            // never reset, so a second Call on the same instance still sees the results of the
-            // first.
+            // The warning, error and fatal flags and both message lists are set here and reset
+            // at the start of each Call and CallIdentityExtract.
             mProcessExited = false;
             mWarningsOccured = false;
             mFatalErrorsOccured = false;
@@ -114,6 +113,12 @@ namespace DVProjectAssistant.ExtTools
         {
             ReturnType retVal = ReturnType.Success;
 
+            mWarningsOccured = false;
+            mFatalErrorsOccured = false;
+            mErrorsOccured = false;
+            mErrMsgs.Clear();
+            mOutMsgs.Clear();
+
             // The tool is looked up under the common program files folder each time; an empty
             // result ends the call before anything runs.
             mToolPath = ToolFactory.FindToolExe(ToolFactory.CommonProgramFiles, Resources.SYSDESCR_TO_ECUEX);
@@ -180,6 +185,7 @@ namespace DVProjectAssistant.ExtTools
                     {
                         Thread.Sleep(20);
                     }
+                    mPSysToEx.WaitForExit();
 
                     // Fatal errors and errors stop the remaining extracts; warnings only downgrade
                     // the result and the loop continues.
@@ -220,6 +226,12 @@ namespace DVProjectAssistant.ExtTools
         public ReturnType CallIdentityExtract(string[] inputFiles, string output, string outputFileName, string[] inputClusters, string ecuInstance, bool orderExtractsForCall)
         {
             ReturnType retVal = ReturnType.Success;
+
+            mWarningsOccured = false;
+            mFatalErrorsOccured = false;
+            mErrorsOccured = false;
+            mErrMsgs.Clear();
+            mOutMsgs.Clear();
 
             // Unlike Call, this runs the tool once for all inputs and clusters together.
             mToolPath = ToolFactory.FindToolExe(ToolFactory.CommonProgramFiles, Resources.SYSDESCR_TO_ECUEX);
@@ -299,6 +311,7 @@ namespace DVProjectAssistant.ExtTools
                 {
                     Thread.Sleep(20);
                 }
+                mPSysToEx.WaitForExit();
 
                 // Same precedence as in Call: fatal error beats error, which beats warning.
                 if (mFatalErrorsOccured)
@@ -418,6 +431,7 @@ namespace DVProjectAssistant.ExtTools
         private void p_ErrorDataReceived(object sender, DataReceivedEventArgs e)
         {
             // A null Data marks the end of the stream and is skipped along with blank lines.
+            lock (mOutMsgs)
             if (!String.IsNullOrEmpty(e.Data))
             {
                 // Prefixes are matched case-insensitively after trimming, so " [ERROR] x" counts
@@ -451,6 +465,7 @@ namespace DVProjectAssistant.ExtTools
         /// <param name="e">The event arguments containing the data.</param>
         private void p_OutputDataReceived(object sender, DataReceivedEventArgs e)
         {
+            lock (mOutMsgs)
             if (!String.IsNullOrEmpty(e.Data))
             {
                 string data = e.Data.Trim().ToLower();
