@@ -144,6 +144,11 @@ namespace DVProjectAssistant.ExtTools
             {
                 // Reset so that a second Call on the same instance waits for its own process.
                 mProcessExited = false;              
+                mWarningsOccured = false;
+                mErrorsOccured = false;
+                mExitCode = 0;
+                mErrMsgs.Clear();
+                mOutMsgs.Clear();
 
                 StartProcess(mToolPath, mArgs);
 
@@ -152,6 +157,9 @@ namespace DVProjectAssistant.ExtTools
                     //wait until the process is terminated
                     System.Threading.Thread.Sleep(20);
                 }                
+
+                // Wait until the asynchronous output handlers have received the last lines.
+                mPSysDescProc.WaitForExit();
 
                 //take care about the exit code
                 if (mErrorsOccured)
@@ -257,6 +265,7 @@ namespace DVProjectAssistant.ExtTools
         private void p_ErrorDataReceived(object sender, DataReceivedEventArgs e)
         {
             // Null marks the end of the stream; empty lines are dropped.
+            lock (mOutMsgs)
             if (!String.IsNullOrEmpty(e.Data))
             {
                 mOutMsgs.Add(e.Data);
@@ -267,6 +276,7 @@ namespace DVProjectAssistant.ExtTools
 
         private void p_OutputDataReceived(object sender, DataReceivedEventArgs e)
         {
+            lock (mOutMsgs)
             if (!String.IsNullOrEmpty(e.Data))
             {
                 // The prefix check ignores case and leading whitespace, but the line is stored
