@@ -265,6 +265,7 @@ namespace DVProjectAssistant.ExtTools
         /// </summary>
         private void mPUpdate_ErrorDataReceived(object sender, DataReceivedEventArgs e)
         {
+            lock (mOutMsgs)
             if (!string.IsNullOrEmpty(e.Data))
             {
                 // Prefixes are matched case-insensitively after trimming; the stored message keeps
@@ -295,6 +296,7 @@ namespace DVProjectAssistant.ExtTools
         /// </summary>
         private void mPUpdate_OutputDataReceived(object sender, DataReceivedEventArgs e)
         {
+            lock (mOutMsgs)
             if (!string.IsNullOrEmpty(e.Data))
             {
                 string tmpString = e.Data.Trim().ToLower();
@@ -481,6 +483,12 @@ namespace DVProjectAssistant.ExtTools
                                 }
                             }
 
+                            mProcessExited = false;
+                            mWarningsOccured = false;
+                            mFatalErrorsOccured = false;
+                            mErrorsOccured = false;
+                            mErrMsgs.Clear();
+                            mOutMsgs.Clear();
                             StartProcess(mToolPath, mArgs);
 
                             // Blocks the calling thread, polling every 20 ms, until the Exited
@@ -489,6 +497,9 @@ namespace DVProjectAssistant.ExtTools
                             {
                                 System.Threading.Thread.Sleep(20);
                             }
+
+                            // Waits until the redirected output streams have been fully read.
+                            mPUpdate.WaitForExit();
 
                             // Severity order: fatal error, then error, then warning; success is
                             // returned only if no flag was set.
