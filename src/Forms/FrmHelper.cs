@@ -88,7 +88,7 @@ namespace DVProjectAssistant.Forms
             {
                 // Column 0 holds the file name, so it is never removed; only the ID checkbox
                 // columns after it can go.
-                if (dgvCell.ColumnIndex > 0)
+                if (dgvCell.ColumnIndex > 0 && !ColumnsToRemove.Contains(dgvCell.ColumnIndex))
                 {
                     ColumnsToRemove.Add(dgvCell.ColumnIndex);
                 }
@@ -98,8 +98,7 @@ namespace DVProjectAssistant.Forms
 
             // Indexes are removed from highest to lowest so each removal leaves the lower indexes
             // still pointing at the right columns. Several selected cells in one column add that
-            // index more than once, and removing it twice would drop a neighbouring column or run
-            // past the end.
+            // index only once, so no column is removed twice.
             for (int idx = ColumnsToRemove.Count-1; idx >= 0; idx--)
             {
                 grdIDs.Columns.RemoveAt(ColumnsToRemove[idx]);
