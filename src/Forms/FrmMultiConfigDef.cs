@@ -382,11 +382,13 @@ namespace DVProjectAssistant.Forms
                         DataGridViewCheckBoxColumn currentColumnCheckBoxCol = this.grdIDs.Columns[cellCurrent.ColumnIndex] as DataGridViewCheckBoxColumn;
                         if (null != currentColumnCheckBoxCol)
                         {
-                            // Every committed tick in this column is cleared, whatever the file
-                            // type of its row, before the new edit is committed.
+                            // Every committed tick on an ARXML row in this column is cleared
+                            // before the new edit is committed.
                             foreach (DataGridViewRow row in this.grdIDs.Rows)
                             {
-                                if (null != row.Cells[cellCurrent.ColumnIndex].Value && (bool)row.Cells[cellCurrent.ColumnIndex].Value)
+                                DataGridViewTextBoxCell rowFileCell = row.Cells[0] as DataGridViewTextBoxCell;
+                                bool rowIsArxml = null != rowFileCell && null != rowFileCell.Value && Path.GetExtension((string)rowFileCell.Value).ToLower().EndsWith(".arxml");
+                                if (rowIsArxml && null != row.Cells[cellCurrent.ColumnIndex].Value && (bool)row.Cells[cellCurrent.ColumnIndex].Value)
                                 {
                                     row.Cells[cellCurrent.ColumnIndex].Value = false;
                                 }
