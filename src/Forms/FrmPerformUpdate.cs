@@ -1761,7 +1761,7 @@ namespace DVProjectAssistant.Forms
       {
         shortCutState = null;
       }
-      bool success = PerformHelper.CreateShellLinks(e.Argument as string);
+      bool success = PerformHelper.CreateShellLinks(shortCutState);
       mToolReturn = success ? ReturnType.Success : ReturnType.Error;
     }
 
