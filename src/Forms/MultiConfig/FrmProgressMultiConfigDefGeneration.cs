@@ -295,6 +295,12 @@ namespace DVProjectAssistant.Forms.MultiConfig
         /// </param>
         private void bkwGenerating_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                mShowErrorLabel = true;
+                lblErrors.Visible = true;
+            }
+
             mGenerationCompleted = true;
         }// bkwGenerating_RunWorkerCompleted()
 
@@ -408,6 +414,13 @@ namespace DVProjectAssistant.Forms.MultiConfig
 
         private void bkwConverting_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                ConsiderConvertionReturnType(ReturnType.FatalError);
+                mShowErrorLabel = true;
+                lblErrors.Visible = true;
+            }
+
             mConvertionCompleted = true;
         }// bkwConverting_RunWorkerCompleted()
 
