@@ -69,7 +69,7 @@ namespace DVProjectAssistant.Tests
             string system = Path.Combine(folder, "Gateway.arxml");
             File.WriteAllText(system, "<AUTOSAR xmlns=\"http://autosar.org/schema/r4.0\"><ECU-INSTANCE><SHORT-NAME>Gateway</SHORT-NAME></ECU-INSTANCE><CAN-CLUSTER><SHORT-NAME>CAN_Body</SHORT-NAME></CAN-CLUSTER>" +
                 "<CAN-CLUSTER><SHORT-NAME>CAN_Chassis</SHORT-NAME></CAN-CLUSTER></AUTOSAR>");
-            string[] identities = { "Variant1", "Variant2" };
+            string[] identities = { "Variant1", "Variant2", "Removed" };
             bool inside = false;
             List<Func<bool>> steps = new List<Func<bool>>();
             foreach (string name in identities)
@@ -127,12 +127,14 @@ namespace DVProjectAssistant.Tests
                 {
                     FrmMultiConfigDefCreator creator = ProcedureTests.Open<FrmMultiConfigDefCreator>();
                     DataGridView grid = (DataGridView)creator.Controls.Find("grdIDs", true).Single();
-                    // The user ticks each identity's box in the row of its cluster.
+                    // The user ticks each identity's box in the row of its cluster, and removes
+                    // the last identity after ticking it.
                     for (int i = 0; i < identities.Length; i++)
                     {
-                        grid.CurrentCell = grid.Rows[i].Cells[identities[i]];
+                        grid.CurrentCell = grid.Rows[i % 2].Cells[identities[i]];
                         grid.CurrentCell.Value = true;
                     }
+                    ProcedureTests.Click(creator, "btnRemID");
                     ProcedureTests.Click(creator, "btnOK");
                     return true;
                 });
@@ -166,6 +168,7 @@ namespace DVProjectAssistant.Tests
                 string imc = File.ReadAllText(form.SettingsPanels.OfType<UcSetInputFiles>().Single().Imc);
                 Assert.Contains("<Identity name=\"Variant1\"", imc);
                 Assert.Contains("<Identity name=\"Variant2\"", imc);
+                Assert.DoesNotContain("Removed", imc);
             }
         }
 

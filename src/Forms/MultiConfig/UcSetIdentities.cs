@@ -77,6 +77,7 @@ namespace DVProjectAssistant.Forms.MultiConfig
                 indices.Sort();
                 for (int i = indices.Count - 1; i >= 0; i--)
                 {
+                    this.RemoveIdentity(grdIDs.Columns[indices[i]].HeaderText);
                     grdIDs.Columns.RemoveAt(indices[i]);
                 }
             }
@@ -143,8 +144,8 @@ namespace DVProjectAssistant.Forms.MultiConfig
                     frtp.Identities.Clear();
 
                     // Unlike the cluster branch this starts at 0, but column 0 is a text column,
-                    // so the cast skips it. Unticking only clears frtp.Identities; the identity
-                    // keeps the file in its FrTps list.
+                    // so the cast skips it. Unticking also drops the file from the identity's
+                    // FrTps list.
                     for (int i = 0; i < row.Cells.Count; i++)
                     {
                         DataGridViewCheckBoxCell cbCell = row.Cells[i] as DataGridViewCheckBoxCell;
@@ -159,6 +160,12 @@ namespace DVProjectAssistant.Forms.MultiConfig
                                     identity.FrTps.Add(frtp);
                                 }
                                 frtp.Identities.Add(identity);
+                            }
+                            else if (cbCell.Value != null && !((bool)cbCell.Value))
+                            {
+                                String header = grdIDs.Columns[cbCell.ColumnIndex].HeaderText;
+                                Identity identity = GetIdentity(header);
+                                identity.FrTps.Remove(frtp);
                             }
                         }
                     }
@@ -192,8 +199,8 @@ namespace DVProjectAssistant.Forms.MultiConfig
 
         /// <summary>
         /// Returns the one shared Identity per header text, creating and caching it on first use,
-        /// so ticks in different rows under the same column point at the same object. The map is
-        /// never cleared, so a removed column's identity stays cached under its name.
+        /// so ticks in different rows under the same column point at the same object. A removed
+        /// column's identity is dropped from the map by RemoveIdentity.
         /// </summary>
         private Identity GetIdentity(String headerText)
         {
@@ -208,6 +215,25 @@ namespace DVProjectAssistant.Forms.MultiConfig
                 this.mIdName2IdentMap.Add(headerText, identity);
             }
             return identity;
+        }
+
+        private void RemoveIdentity(String headerText)
+        {
+            Identity identity;
+            if (this.mIdName2IdentMap.TryGetValue(headerText, out identity))
+            {
+                foreach (Cluster cluster in identity.Clusters)
+                {
+                    cluster.Identities.Remove(identity);
+                }
+                foreach (IsoFrTp frtp in identity.FrTps)
+                {
+                    frtp.Identities.Remove(identity);
+                }
+                identity.Clusters.Clear();
+                identity.FrTps.Clear();
+                this.mIdName2IdentMap.Remove(headerText);
+            }
         }
 
         private void SetSizes()
