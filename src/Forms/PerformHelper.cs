@@ -513,17 +513,16 @@ namespace DVProjectAssistant.Forms
                 string dvWsExt = Path.GetExtension(prj.References.DvWs);
                 if (File.Exists(dvWsOrg))
                 {
-                    if (dvWsExt.Equals(".dev"))
+                    if (dvWsExt.ToLower().Equals(".dev"))
                     {
-                        // This assignment overwrites failures gathered earlier from the ECUC and
-                        // system copies. The method's result then reflects only the workspace
-                        // copy. The returned value is negated below, so the helper's return is
+                        // Failures gathered earlier from the ECUC and system copies are kept.
+                        // The returned value is negated below, so the helper's return is
                         // treated as an error flag.
-                        result = Helper.CopyDvWsTypeDev(dvWsOrg, Path.GetDirectoryName(dvWsOrg), pathRootTarget, null);
+                        result = Helper.CopyDvWsTypeDev(dvWsOrg, Path.GetDirectoryName(dvWsOrg), pathRootTarget, null) || result;
                     }
-                    else if (dvWsExt.Equals(".dcf"))
+                    else if (dvWsExt.ToLower().Equals(".dcf"))
                     {
-                        result = Helper.CopyDvWsTypeDcf(dvWsOrg, pathRootTarget, null);
+                        result = Helper.CopyDvWsTypeDcf(dvWsOrg, pathRootTarget, null) || result;
                     }
                 }
             }
