@@ -311,7 +311,7 @@ namespace DVProjectAssistant.MiniAppLinks
                         Uri projectFileMainFolder = new Uri(Path.GetDirectoryName(mProjectFile) + Path.DirectorySeparatorChar);
                         Uri relativePath = new Uri(selectedPath);
                         Uri relUri = projectFileMainFolder.MakeRelativeUri(relativePath);
-                        string newSIP = relUri.ToString().Replace("/", @"\");
+                        string newSIP = relUri.IsAbsoluteUri ? selectedPath : relUri.ToString().Replace("/", @"\");
 
                         // The in-memory SIP value changes even if writing the .dpa file below
                         // fails, because that failure is swallowed.
