@@ -13,7 +13,7 @@ namespace DVProjectAssistant.Misc
         /// <summary>
         /// "%1" is quoted so a project file path containing spaces arrives as one argument.
         /// </summary>
-        internal static string APPL_VALUE = System.Windows.Forms.Application.ExecutablePath + " -a -p \"%1\"";
+        internal static string APPL_VALUE = "\"" + System.Windows.Forms.Application.ExecutablePath + "\" -a -p \"%1\"";
         internal static string ICON = @"HKEY_CLASSES_ROOT\Fabrikam.DVPA\DefaultIcon";
         /// <summary>
         /// ",0" selects the first icon resource inside the executable.

@@ -71,7 +71,7 @@ namespace Stubs.SipTools
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + SIPS_KEY + @"\StubSIP", "Path", sip);
 
             // The .dpa file association, as RegisterDPA.exe writes it.
-            Registry.SetValue(@"HKEY_CLASSES_ROOT\Fabrikam.DVPA\shell\open\command", "", assistant + " -a -p \"%1\"");
+            Registry.SetValue(@"HKEY_CLASSES_ROOT\Fabrikam.DVPA\shell\open\command", "", "\"" + assistant + "\" -a -p \"%1\"");
             Registry.SetValue(@"HKEY_CLASSES_ROOT\Fabrikam.DVPA\DefaultIcon", "", assistant + ",0");
             Registry.SetValue(@"HKEY_CLASSES_ROOT\.dpa", "", "Fabrikam.DVPA");
 
