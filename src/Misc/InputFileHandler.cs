@@ -816,7 +816,7 @@ public class InputFileHandler
 		{
 			List<String> retVal = new List<String>();
 			retVal.AddRange(mEcuExFiles);
-			if (mContainsLegacyFiles)
+			if (mContainsLegacyFiles && !string.IsNullOrEmpty(mTemporaryDirectory))
 			{
 				// For legacy input, the converted extracts are matched by a file name ending in
 				// the instance name. Every non-system-description ARXML file is returned
