@@ -927,7 +927,7 @@ namespace DVProjectAssistant.SettingsPanels
 					if (!String.IsNullOrEmpty(txtAdd.Text) && System.IO.Path.HasExtension(txtAdd.Text))
 					{
 						string ext = System.IO.Path.GetExtension(txtAdd.Text);
-						if (!ext.Equals(".dev") && !ext.Equals(".dcf"))
+						if (!ext.ToLower().Equals(".dev") && !ext.ToLower().Equals(".dcf"))
 						{
 							SetError(radAdd, Resources.TTIP_ERROR_DVWS_PATH_NO_VALID_FILE);
 							MarkWithError(true, Section.Add);
@@ -935,9 +935,9 @@ namespace DVProjectAssistant.SettingsPanels
 						}
 					}
 
-					// An existing workspace is checked without resolving the path, so a relative
-					// path is tested against the current directory.
-					if (!File.Exists(txtAdd.Text))
+					// An existing workspace is checked against the resolved path, so a relative
+					// path is tested against the project folder.
+					if (!File.Exists(Helper.ResolvePath(txtAdd.Text)))
 					{
 						SetError(radAdd, Resources.TTIP_ERROR_DVWS_PATH_NOT_EXIST);
 						MarkWithError(true, Section.Add);
@@ -978,7 +978,7 @@ namespace DVProjectAssistant.SettingsPanels
 					if (!String.IsNullOrEmpty(txtNew.Text) && System.IO.Path.HasExtension(txtNew.Text))
 					{
 						string ext = System.IO.Path.GetExtension(txtNew.Text);
-						if (!ext.Equals(".dev") && !ext.Equals(".dcf"))
+						if (!ext.ToLower().Equals(".dev") && !ext.ToLower().Equals(".dcf"))
 						{
 							SetError(radNew, Resources.TTIP_ERROR_DVWS_PATH_NO_VALID_FILE);
 							MarkWithError(true, Section.New);
@@ -987,7 +987,7 @@ namespace DVProjectAssistant.SettingsPanels
 					}
 
 					// Creating a new workspace must not overwrite an existing file.
-					if (!string.IsNullOrEmpty(txtNew.Text) && File.Exists(txtNew.Text))
+					if (!string.IsNullOrEmpty(txtNew.Text) && File.Exists(Helper.ResolvePath(txtNew.Text)))
 					{
 						SetError(radNew, Resources.TTIP_ERROR_DVWS_PATH_EXISTS);
 						MarkWithError(true, Section.New);
