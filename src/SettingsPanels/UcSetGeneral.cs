@@ -16,8 +16,8 @@ namespace DVProjectAssistant.SettingsPanels
     public partial class UcSetGeneral : UcSettingsPanel
     {
         /// <summary>
-        /// Starts true so IsPrjNameValid reads valid before any check has run; nothing in the shown
-        /// code sets it afterwards.
+        /// Starts true so IsPrjNameValid reads valid before any check has run; CheckProjectName
+        /// updates it on every name change.
         /// </summary>
         private bool mPrjNameValid;
         private Color mColPrjNameValid;
@@ -254,6 +254,7 @@ namespace DVProjectAssistant.SettingsPanels
             // Runs on every keystroke, so the tooltip below can appear while the user is still
             // typing.
             bool isNameCorrect = ASRNameChecker.CheckName(txtPrjName.Text);
+            mPrjNameValid = isNameCorrect;
             // Clears any error color that DoCheck left on the step's long id, so marking from an
             // earlier check does not linger while editing.
             SetLongIdColor(DefaultColor);
