@@ -92,6 +92,9 @@ namespace DVProjectAssistant.SettingsPanels
         //List of input files backups, only for single/multiple mode
         List<string> mFileListBakSingle = new List<string>();
         List<string> mFileListBakMultiple = new List<string>();
+
+        //Whether the list box currently holds the files of the single approach
+        bool mFileListBakIsSingle = true;
         #endregion // USER_ADD_CONTROL
 
         // used by OperationMode.CreateOutOfExisting
@@ -1860,7 +1863,7 @@ namespace DVProjectAssistant.SettingsPanels
 
             if (checkedChanged)
             {
-                if (!radSingle.Checked)
+                if (mFileListBakIsSingle)
                     list = mFileListBakSingle;
                 else
                     list = mFileListBakMultiple;
@@ -1874,6 +1877,7 @@ namespace DVProjectAssistant.SettingsPanels
             }
 
             list.Clear();
+            mFileListBakIsSingle = radSingle.Checked;
 
             foreach (var entry in lstExtr.Items)
             {
@@ -1982,6 +1986,7 @@ namespace DVProjectAssistant.SettingsPanels
                 if (radSingle.Checked)
                 {
                     mECUInstCheckedIndexSingle = -1;
+                    UpdateProject();
                 }
                 else if (radMulti.Checked)
                 {
@@ -2704,13 +2709,16 @@ namespace DVProjectAssistant.SettingsPanels
 
                 if (futureCheckedItemsCount > 1)
                 {
-                    foreach (var item in ckbLstEcuInst.CheckedIndices)
+                    // A copy is walked, because unchecking changes the checked indices.
+                    foreach (var item in new System.Collections.ArrayList(ckbLstEcuInst.CheckedIndices))
                     {
                         if ((int)item != e.Index)
                         {
                             ckbLstEcuInst.SetItemChecked((int)item, false);
                         }
                     }
+
+                    futureCheckedItemsCount = 1;
                 }
 
                 // In update modes the text of the instance just clicked is kept. If it differs
@@ -3151,10 +3159,19 @@ namespace DVProjectAssistant.SettingsPanels
                         {
                             var imcFile = new XmlDocument();
                             imcFile.XmlResolver = null;
-                            imcFile.Load(txtDefFile.Text);
-                            var identitiesNodes = imcFile.SelectNodes("//*[local-name()='Identities']");
+                            XmlNodeList identitiesNodes;
 
-                            if (identitiesNodes.Count < 1)
+                            try
+                            {
+                                imcFile.Load(txtDefFile.Text);
+                                identitiesNodes = imcFile.SelectNodes("//*[local-name()='Identities']");
+                            }
+                            catch (Exception)
+                            {
+                                identitiesNodes = null;
+                            }
+
+                            if (identitiesNodes == null || identitiesNodes.Count < 1)
                             {
                                 SetError(lblDefFile, Resources.TTIP_ERROR_INPUT_IDENTITIES); ;
                                 MarkWithError(true, Section.DefFile);

@@ -91,6 +91,29 @@ namespace DVProjectAssistant.Tests
             Assert.True(File.Exists(Path.Combine(folder, "Config", "ECUC", "Gui.ecuc.arxml")));
         }
 
+        [Fact]
+        public void ASecondEcuInstanceTickedInSingleModeReplacesTheFirstAndIsKeptAcrossApproaches()
+        {
+            string system = Path.Combine(StubSystem.NewFolder(), "Vehicle.arxml");
+            File.WriteAllText(system, "<AUTOSAR xmlns=\"http://autosar.org/schema/r4.0\"><ECU-INSTANCE><SHORT-NAME>Front</SHORT-NAME></ECU-INSTANCE>" +
+                "<ECU-INSTANCE><SHORT-NAME>Rear</SHORT-NAME></ECU-INSTANCE></AUTOSAR>");
+            Project.ResetProject();
+            using (FrmPrjSettings form = new FrmPrjSettings())
+            {
+                form.OpMode = OperationMode.Create;
+                form.LoadProjectXml(Properties.Resources.Defaults, true);
+                UcSetInputFiles input = Panel<UcSetInputFiles>(form);
+                input.AddFilesByHandleExtrAdd(new[] { system });
+                CheckedListBox instances = (CheckedListBox)input.Controls.Find("ckbLstEcuInst", true).Single();
+                instances.SetItemChecked(0, true);
+                instances.SetItemChecked(1, true);
+                Assert.Equal(new[] { 1 }, instances.CheckedIndices.Cast<int>());
+                ((RadioButton)input.Controls.Find("radMulti", true).Single()).Checked = true;
+                ((RadioButton)input.Controls.Find("radSingle", true).Single()).Checked = true;
+                Assert.Equal(new[] { 1 }, instances.CheckedIndices.Cast<int>());
+            }
+        }
+
         /// <summary>
         /// The settings window in Update or Edit on a project made by Create, as Program sets it
         /// up: loaded, the project file locked while the window is open.
