@@ -960,7 +960,7 @@ namespace DVProjectAssistant.SettingsPanels
             {
                 this.EnableRegisterdSection(true);
                 this.cmb_SelectedIndexChanged(this.cmbPathReg, null);
-                this.OnRegChanged(new SettingChangedEventArgs<string>(this.cmbPathReg.SelectedText));
+                this.OnRegChanged(new SettingChangedEventArgs<string>(this.Path ?? string.Empty));
             }
             else if (this.radUnregistered.Checked)
             {
