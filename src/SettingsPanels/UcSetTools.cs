@@ -249,11 +249,14 @@ namespace DVProjectAssistant.SettingsPanels
 
           // The GENy state is saved before lock mode 16 disables it, so that a later non-CFG5 SIP
           // can restore it.
-          mCFG5_GENyStateBeforeLock = cmbGENy.Enabled;
+          if (!mGENyLockedByCFG5)
+            mCFG5_GENyStateBeforeLock = cmbGENy.Enabled;
+          mGENyLockedByCFG5 = true;
           SetLockMode(16);
         }
         else
         {
+          mGENyLockedByCFG5 = false;
           cmbGENy.Enabled = mCFG5_GENyStateBeforeLock;
           btnOpenGENy.Enabled = mCFG5_GENyStateBeforeLock;
         }
@@ -798,6 +801,7 @@ namespace DVProjectAssistant.SettingsPanels
     /// saved.
     /// </summary>
     private bool mCFG5_GENyStateBeforeLock = true;
+    private bool mGENyLockedByCFG5;
 
     #endregion
   }
