@@ -266,6 +266,10 @@ namespace DVProjectAssistant.SettingsPanels
             // also make this call a no-op for that value.
             if (mOpMode != mode)
             {
+                // Only text boxes that an Edit or Update mode made read-only are opened again by a
+                // create mode; boxes that a panel keeps read-only itself stay so.
+                bool leavesReadOnlyMode = mOpMode == OperationMode.Edit || mOpMode == OperationMode.Update
+                    || mOpMode == OperationMode.Edit_FlexRayFBL || mOpMode == OperationMode.Update_FlexRayFBL;
                 mOpMode = mode;
 
                 // update enabled state of all provided controls
@@ -283,6 +287,8 @@ namespace DVProjectAssistant.SettingsPanels
                             case OperationMode.FlexRayFBL:
                             case OperationMode.CreateOutOfExisting_FlexRayFBL:
                                 c.Enabled = true;
+                                if (c is TextBox && leavesReadOnlyMode)
+                                    (c as TextBox).ReadOnly = false;
                                 break;
                             case OperationMode.Edit:
                             case OperationMode.Update:
