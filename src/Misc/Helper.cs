@@ -139,9 +139,7 @@ namespace DVProjectAssistant.Misc
                     {
                         ToolDvDevAccess.Instance.CallCloseWorkspace();
                     }
-                    // The extension check is case-sensitive, so ".DEV" skips removal of the
-                    // companion folder.
-                    if(Path.GetExtension(path).Equals(".dev"))
+                    if(Path.GetExtension(path).ToLower().Equals(".dev"))
                     {
                         // A ".dev" workspace keeps its data in a sibling "<name>_dev" folder,
                         // removed along with the file; this matches GetDevFolderName.
