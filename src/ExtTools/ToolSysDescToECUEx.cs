@@ -65,6 +65,18 @@ namespace DVProjectAssistant.ExtTools
         }
 
         /// <summary>
+        /// Clears the flags and message lists of an earlier run on this instance.
+        /// </summary>
+        private void ResetResults()
+        {
+            mWarningsOccured = false;
+            mFatalErrorsOccured = false;
+            mErrorsOccured = false;
+            mErrMsgs.Clear();
+            mOutMsgs.Clear();
+        }
+
+        /// <summary>
         /// Starts the process with the given parameters and redirects output and error messages.
         /// </summary>
         /// <param name="exe">The executable/tool path.</param>
@@ -113,11 +125,7 @@ namespace DVProjectAssistant.ExtTools
         {
             ReturnType retVal = ReturnType.Success;
 
-            mWarningsOccured = false;
-            mFatalErrorsOccured = false;
-            mErrorsOccured = false;
-            mErrMsgs.Clear();
-            mOutMsgs.Clear();
+            ResetResults();
 
             // The tool is looked up under the common program files folder each time; an empty
             // result ends the call before anything runs.
@@ -227,11 +235,7 @@ namespace DVProjectAssistant.ExtTools
         {
             ReturnType retVal = ReturnType.Success;
 
-            mWarningsOccured = false;
-            mFatalErrorsOccured = false;
-            mErrorsOccured = false;
-            mErrMsgs.Clear();
-            mOutMsgs.Clear();
+            ResetResults();
 
             // Unlike Call, this runs the tool once for all inputs and clusters together.
             mToolPath = ToolFactory.FindToolExe(ToolFactory.CommonProgramFiles, Resources.SYSDESCR_TO_ECUEX);
