@@ -107,8 +107,7 @@ namespace DVProjectAssistant.ExtTools
                         System.Threading.Thread.Sleep(20);
                     }
 
-                    // The exit code is stored but not tested here; only mErrorsOccured decides
-                    // Error.
+                    // p_Exited sets mErrorsOccured when the merger ends with a nonzero exit code.
                     if(mErrorsOccured)
                         returnValue = ReturnType.Error;
                 }
@@ -138,6 +137,7 @@ namespace DVProjectAssistant.ExtTools
             // Runs on a thread-pool thread; ExitCode is read before the flag is set so it is
             // stored when the loop ends.
             mExitCode = mPSIPMerger.ExitCode;
+            mErrorsOccured = (mExitCode != 0);
             mProcessExited = true;
         }
         #endregion

@@ -6,6 +6,7 @@ using DVProjectAssistant.DataModel;
 using DVProjectAssistant.Forms;
 using DVProjectAssistant.Misc;
 using DVProjectAssistant.SettingsPanels;
+using Microsoft.Win32;
 using Xunit;
 
 namespace DVProjectAssistant.Tests
@@ -180,13 +181,39 @@ namespace DVProjectAssistant.Tests
             Assert.Contains("<UPDATE", File.ReadAllText(Path.Combine(Path.GetDirectoryName(dpa), "Config", "ECUC", "UpdateGui.ecuc.arxml")));
         }
 
+        private static void SetSipPath(string name, object path)
+        {
+            // Mono writes a key for another process to read when the key is closed.
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Misc.Resources.REG_PATH_SIPS_CFG + "\\" + name))
+                key.SetValue("Path", path);
+        }
+
         [Fact]
-        public void MergingSipsSelectsTheSipTheMergerRegistered()
+        public void MergingSipsSelectsTheSipTheMergerRegisteredAndAFailedMergeKeepsTheChoice()
         {
             Assert.True(Directory.Exists(StubSystem.Sip));
             using (UcSetSIP panel = new UcSetSIP())
             {
-                panel.MergeSips();
+                panel.OpMode = OperationMode.Create;
+                panel.Path = StubSystem.Sip;
+                panel.Controller = "Tricore";
+                // The merger fails (exit code 1) when no registered SIP folder exists.
+                string[] names = new RegSIPSearcher().SIPNames;
+                object[] paths = names.Select(name => Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + Misc.Resources.REG_PATH_SIPS_CFG + "\\" + name, "Path", null)).ToArray();
+                try
+                {
+                    foreach (string name in names)
+                        SetSipPath(name, Path.Combine(StubSystem.Root, "Missing"));
+                    ProcedureTests.Click(panel, "btnSIPNew");
+                }
+                finally
+                {
+                    for (int i = 0; i < names.Length; i++)
+                        SetSipPath(names[i], paths[i]);
+                }
+                Assert.Equal("Tricore", panel.Controller);
+
+                ProcedureTests.Click(panel, "btnSIPNew");
                 ComboBox installed = (ComboBox)panel.Controls.Find("cmbPathReg", true).Single();
                 try
                 {
@@ -195,7 +222,7 @@ namespace DVProjectAssistant.Tests
                 }
                 finally
                 {
-                    Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(Misc.Resources.REG_PATH_SIPS_CFG + "\\" + installed.Text, false);
+                    Registry.LocalMachine.DeleteSubKeyTree(Misc.Resources.REG_PATH_SIPS_CFG + "\\" + installed.Text, false);
                 }
             }
         }
