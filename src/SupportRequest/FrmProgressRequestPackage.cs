@@ -85,7 +85,7 @@ namespace DVProjectAssistant.SupportRequest
             try
             {
                 RequestPackageGenerator generator = new RequestPackageGenerator(mDialogModel);
-                generator.BuildPackage(this.mPathProjectFile);
+                generator.BuildPackage(this.mPathProjectFile, () => this.bkwGenSupportPackage.CancellationPending);
                 this.mLogMsgs.Add(LogMessages.LOG_OK);
                 this.mProcessReturn = ExtTools.ReturnType.Success;
             }
@@ -150,6 +150,7 @@ namespace DVProjectAssistant.SupportRequest
             {
                 if (this.btnClose.Text.Equals("Cancel"))
                 {
+                    this.bkwGenSupportPackage.CancelAsync();
                     this.DialogResult = DialogResult.Cancel;
                 }
                 else if (this.btnClose.Text.Equals("Close"))
@@ -295,6 +296,7 @@ namespace DVProjectAssistant.SupportRequest
             // 
             // bkwGenSupportPackage
             // 
+            this.bkwGenSupportPackage.WorkerSupportsCancellation = true;
             this.bkwGenSupportPackage.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bkwGenSupportPackage_DoWork);
             this.bkwGenSupportPackage.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bkwGenSupportPackage_RunWorkerCompleted);
             // 

@@ -23,9 +23,10 @@ namespace DVProjectAssistant.SupportRequest
         }
 
         /// <summary>
-        /// Loads the project and writes the package; throws when either fails.
+        /// Loads the project and writes the package; throws when either fails, and when
+        /// isCancelled answers true before the package is written.
         /// </summary>
-        public void BuildPackage(string projectFile)
+        public void BuildPackage(string projectFile, Func<bool> isCancelled = null)
         {
             if (!DeSerializer.Load(projectFile, true))
             {
@@ -53,6 +54,12 @@ namespace DVProjectAssistant.SupportRequest
                 if (mDialogModel.LogFiles)
                     AddFolder(zip, prj.Folders.Logs, "Logs");
 
+                // Thrown from the save, a cancel leaves no package and no temporary file.
+                zip.SaveProgress += (sender, e) =>
+                {
+                    if (isCancelled != null && isCancelled())
+                        throw new OperationCanceledException();
+                };
                 zip.Save(mDialogModel.TargetPath);
             }
         }

@@ -40,9 +40,14 @@ namespace DVProjectAssistant.Tests
         }
 
         [Fact]
-        public void ThePackageWindowStaysOpenAndMarksTheContactDataWhenTheyAreMissing()
+        public void ThePackageWindowStaysOpenAndMarksTheContactDataWhenTheyAreMissingAndCancelWritesNoPackage()
         {
             string dpa = ProcedureTests.Create("Asked");
+            // Enough generated data that the package is still being written when Cancel is clicked.
+            string big = Path.Combine(Path.GetDirectoryName(dpa), "Config", "Modules", "Big.bin");
+            byte[] data = new byte[32 << 20];
+            new System.Random(1).NextBytes(data);
+            File.WriteAllBytes(big, data);
             bool keptOpen = false;
             bool marked = false;
             using (FrmRequestPackage form = new FrmRequestPackage(dpa))
@@ -51,11 +56,16 @@ namespace DVProjectAssistant.Tests
                 {
                     keptOpen = form.Visible && form.DialogResult == DialogResult.None;
                     marked = ProcedureTests.Marked((SettingsPanels.UcSettingsPanel)Find(form, "ucSetCI"));
-                });
+                    Find(form, "txtFirstName").Text = Find(form, "txtLastName").Text = "Tester";
+                    Find(form, "txtMail").Text = "tester@example.org";
+                    ProcedureTests.Click(form, "btnApply");
+                }, () => ProcedureTests.Click(ProcedureTests.Open<FrmProgressRequestPackage>(), "btnClose"));
             }
+            File.Delete(big);
             Assert.True(keptOpen);
             Assert.True(marked);
             Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(dpa), "*.zip"));
+            Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(dpa), "*.tmp"));
         }
 
         private static Control Find(Form form, string name)
